@@ -1,0 +1,73 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
+using System.Collections.Generic;
+using AudienceNetwork;
+using System.Collections;
+#if UNITY_EDITOR
+using UnityEditor;
+#endif
+
+public class CAFacebookRewardedVideo : AdNetwork
+{
+    private AudienceNetwork.RewardedVideoAd rewardedVideoAd;
+
+    public override IEnumerator initialize(string gameObjectName, string uniqueDeviceID, bool userConsent)
+    {
+        myProfiler = new CodeProfiler();
+        isInitialized = true;
+        yield return "success";
+    }
+
+    public override void requestAd(PlaceholderName placeholder = PlaceholderName.None)
+    {
+        rewardedVideoAd = new AudienceNetwork.RewardedVideoAd(adIDs["adUnitID"]);
+        rewardedVideoAd.Register(ObveRia.Instance.gameObject);
+        rewardedVideoAd.RewardedVideoAdDidLoad += HandleRewardedVideoAdDidLoad;
+        rewardedVideoAd.RewardedVideoAdDidFailWithError += HandleRewardedVideoAdDidFailWithError;
+        rewardedVideoAd.RewardedVideoAdWillLogImpression += HandleRewardedVideoAdWillLogImpression;
+        rewardedVideoAd.RewardedVideoAdDidClick += HandleRewardedVideoAdDidClick;
+        rewardedVideoAd.RewardedVideoAdDidClose += HandlerewardedVideoAdDidClose;
+        rewardedVideoAd.LoadAd();
+        isAdLoaded = RequestState.Requested;
+    }
+
+    public override bool showAd()
+    {
+        return rewardedVideoAd.Show();
+    }
+
+    public override bool isAdAvailable(PlaceholderName placeholder = PlaceholderName.None)
+    {
+        return isAdLoaded == RequestState.Completed;
+    }
+
+    // Facebook Callbacks
+
+    public void HandleRewardedVideoAdDidLoad()
+    {
+        isAdLoaded = RequestState.Completed;
+        ObveRia.Instance.onAdLoadSuccess(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+    }
+
+    public void HandleRewardedVideoAdDidFailWithError(string error)
+    {
+        isAdLoaded = RequestState.Failed;
+        ObveRia.Instance.onAdLoadFailed(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+    }
+
+    public void HandleRewardedVideoAdWillLogImpression()
+    {
+        ObveRia.Instance.onAdShowSuccess(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+    }
+
+    public void HandlerewardedVideoAdDidClose()
+    {
+        ObveRia.Instance.onAdClosed(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+    }
+
+    public void HandleRewardedVideoAdDidClick()
+    {
+        ObveRia.Instance.onAdClick(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+    }
+}
