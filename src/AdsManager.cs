@@ -8,7 +8,7 @@ public class AdsManager : MonoBehaviour
     [HideInInspector]
     public RewardManager rewardManager;
 
-    public CurrentScreen screen;
+    public Manager.Screens screen;
 
     public AudioSource audioSource;
 

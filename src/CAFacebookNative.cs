@@ -97,7 +97,7 @@ public class CAFacebookNative : AdNetwork
         sponsored.text = nativeAd.SponsoredTranslation;
         callToActionButton.GetComponentInChildren<Text>().text = nativeAd.CallToAction;
         isAdLoaded = RequestState.Completed;
-        ObveRia.Instance.onAdLoadSuccess(AdNetworkName.FACEBOOKNATIVE, AdFormat.NATIVE);
+        ConsoliAds.Instance.onAdLoadSuccess(AdNetworkName.FACEBOOKNATIVE, AdFormat.NATIVE);
     }
 
     public void HandleNativeAdDidFailWithError(string error)
@@ -105,7 +105,7 @@ public class CAFacebookNative : AdNetwork
         CALogManager.Instance.Log(CALogManager.LogType.INFO, GetType().Name, "HandleNativeAdDidFailWithError", "Native ad failed to load", string.Empty);
         isAdLoaded = RequestState.Failed;
 
-        ObveRia.Instance.onAdLoadFailed(AdNetworkName.FACEBOOKNATIVE, AdFormat.NATIVE);
+        ConsoliAds.Instance.onAdLoadFailed(AdNetworkName.FACEBOOKNATIVE, AdFormat.NATIVE);
     }
 
     public void HandleNativeAdWillLogImpression()

@@ -22,7 +22,7 @@ public class CAFacebookRewardedVideo : AdNetwork
     public override void requestAd(PlaceholderName placeholder = PlaceholderName.None)
     {
         rewardedVideoAd = new AudienceNetwork.RewardedVideoAd(adIDs["adUnitID"]);
-        rewardedVideoAd.Register(ObveRia.Instance.gameObject);
+        rewardedVideoAd.Register(ConsoliAds.Instance.gameObject);
         rewardedVideoAd.RewardedVideoAdDidLoad += HandleRewardedVideoAdDidLoad;
         rewardedVideoAd.RewardedVideoAdDidFailWithError += HandleRewardedVideoAdDidFailWithError;
         rewardedVideoAd.RewardedVideoAdWillLogImpression += HandleRewardedVideoAdWillLogImpression;
@@ -47,27 +47,27 @@ public class CAFacebookRewardedVideo : AdNetwork
     public void HandleRewardedVideoAdDidLoad()
     {
         isAdLoaded = RequestState.Completed;
-        ObveRia.Instance.onAdLoadSuccess(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+        ConsoliAds.Instance.onAdLoadSuccess(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
     }
 
     public void HandleRewardedVideoAdDidFailWithError(string error)
     {
         isAdLoaded = RequestState.Failed;
-        ObveRia.Instance.onAdLoadFailed(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+        ConsoliAds.Instance.onAdLoadFailed(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
     }
 
     public void HandleRewardedVideoAdWillLogImpression()
     {
-        ObveRia.Instance.onAdShowSuccess(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+        ConsoliAds.Instance.onAdShowSuccess(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
     }
 
     public void HandlerewardedVideoAdDidClose()
     {
-        ObveRia.Instance.onAdClosed(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+        ConsoliAds.Instance.onAdClosed(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
     }
 
     public void HandleRewardedVideoAdDidClick()
     {
-        ObveRia.Instance.onAdClick(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
+        ConsoliAds.Instance.onAdClick(AdNetworkName.FACEBOOKREWARDEDVIDEO, AdFormat.REWARDED);
     }
 }

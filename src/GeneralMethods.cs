@@ -1,5 +1,5 @@
 using UnityEngine;
-public class GeneralMethods
+public static class GeneralMethods
 {
     #region Comparision Work
     /// <summary>
@@ -25,7 +25,7 @@ public class GeneralMethods
     /// <param name="obj"> target object</param>
     /// <param name="layer">target layer name</param>
     /// <param name="ApplyOnChildren">wheater to apply on child objects too ?</param>
-    public static void ChangeLayer(GameObject obj, string layer, bool ApplyOnChildren)
+    public static void ChangeLayer(this GameObject obj, string layer, bool ApplyOnChildren)
     {
         // NameToLayer returns -1 for an unknown name; assigning -1 to a layer is out of Unity's
         // 0-31 range.

@@ -134,7 +134,7 @@ public class Main_Menu : MonoBehaviour {
     {
         if (PlayerPrefs.GetInt("RemoveAds") != 1)
             if (AdsManager.Instance)
-                AdsManager.Instance.ShowAdd(UnityEngine.Advertisements.ShowResult.Finished);
+                AdsManager.Instance.ShowAdd((int)UnityEngine.Advertisements.ShowResult.Finished);
         // Unsubscribe before loading the scene so the static event keeps no handler pointing at
         // this menu after it is unloaded.
         Fade.OnFadedIn -= new Fade.Action(LoadLevelSelection);
@@ -147,7 +147,7 @@ public class Main_Menu : MonoBehaviour {
         
         if (PlayerPrefs.GetInt("RemoveAds") != 1)
             if (AdsManager.Instance)
-                AdsManager.Instance.ShowAdd(UnityEngine.Advertisements.ShowResult.Skipped);
+                AdsManager.Instance.ShowAdd((int)UnityEngine.Advertisements.ShowResult.Skipped);
 
         ExitPanel.GetComponentInChildren<TweenPosition>(false).ResetToBeginning();
         ExitPanel.GetComponentInChildren<TweenPosition>(false).PlayForward();

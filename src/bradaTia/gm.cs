@@ -301,9 +301,9 @@ namespace bradaTia {
 			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer")) {
 				using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity")) {
 					if (msg == null) {
-						jo.Callmsg(methodName);
+						jo.Call(methodName);
 					} else {
-						jo.Callmsg(methodName,msg);
+						jo.Call(methodName,msg);
 					}
 				}
 			}

@@ -1,0 +1,6 @@
+namespace bradaTia {
+	/// <summary>
+	/// The action gm runs for a debug key.
+	/// </summary>
+	public delegate void gm_keydown_Action();
+}

@@ -1,0 +1,119 @@
+// Stand-in for Facebook's Audience Network SDK: an ad service, not rebuilt. An ad loads on the next
+// frame (an empty placement id fails with an error); showing a loaded ad logs its impression and then
+// closes it. A native ad fills its texts from its placement. Called members only.
+using System;
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public enum AdSize { BANNER_HEIGHT_50, BANNER_HEIGHT_90, RECTANGLE_HEIGHT_250 }
+    public enum AdPosition { CUSTOM, TOP, BOTTOM }
+
+    public class AdChoices : MonoBehaviour { }
+
+    /// <summary>What every format shares: a placement, the object it reports to, load and dispose.</summary>
+    public abstract class FacebookAd : IDisposable
+    {
+        public string PlacementId { get; }
+        public GameObject registeredTo;
+        protected bool loaded, disposed;
+        protected FacebookAd(string placementId) { PlacementId = placementId; }
+
+        protected void Load(Action didLoad, Action<string> didFail) => Host.Later(() =>
+        {
+            if (disposed) return;
+            if (string.IsNullOrEmpty(PlacementId)) didFail?.Invoke("Invalid placement id");
+            else { loaded = true; didLoad?.Invoke(); }
+        });
+        public void Dispose() { disposed = true; loaded = false; }
+        public bool IsValid() => !disposed;
+    }
+
+    public class AdView : FacebookAd
+    {
+        public AdSize Size { get; }
+        public AdPosition? ShownAt { get; private set; }
+        public event Action AdViewDidLoad, AdViewWillLogImpression, AdViewDidClick;
+        public event Action<string> AdViewDidFailWithError;
+        public AdView(string placementId, AdSize size) : base(placementId) { Size = size; }
+        public void Register(GameObject gameObject) => registeredTo = gameObject;
+        public void LoadAd() => Load(() => AdViewDidLoad?.Invoke(), e => AdViewDidFailWithError?.Invoke(e));
+        public bool Show(AdPosition position)
+        {
+            if (!loaded) return false;
+            ShownAt = position;
+            AdViewWillLogImpression?.Invoke();
+            return true;
+        }
+        public void Click() => AdViewDidClick?.Invoke();
+    }
+
+    public class InterstitialAd : FacebookAd
+    {
+        public event Action InterstitialAdDidLoad, InterstitialAdWillLogImpression, InterstitialAdDidClick, InterstitialAdDidClose;
+        public event Action<string> InterstitialAdDidFailWithError;
+        public InterstitialAd(string placementId) : base(placementId) { }
+        public void Register(GameObject gameObject) => registeredTo = gameObject;
+        public void LoadAd() => Load(() => InterstitialAdDidLoad?.Invoke(), e => InterstitialAdDidFailWithError?.Invoke(e));
+        public bool Show()
+        {
+            if (!loaded) return false;
+            loaded = false;
+            InterstitialAdWillLogImpression?.Invoke();
+            InterstitialAdDidClose?.Invoke();
+            return true;
+        }
+        public void Click() => InterstitialAdDidClick?.Invoke();
+    }
+
+    public class RewardedVideoAd : FacebookAd
+    {
+        public event Action RewardedVideoAdDidLoad, RewardedVideoAdWillLogImpression, RewardedVideoAdDidClick, RewardedVideoAdDidClose;
+        public event Action<string> RewardedVideoAdDidFailWithError;
+        public RewardedVideoAd(string placementId) : base(placementId) { }
+        public void Register(GameObject gameObject) => registeredTo = gameObject;
+        public void LoadAd() => Load(() => RewardedVideoAdDidLoad?.Invoke(), e => RewardedVideoAdDidFailWithError?.Invoke(e));
+        public bool Show()
+        {
+            if (!loaded) return false;
+            loaded = false;
+            RewardedVideoAdWillLogImpression?.Invoke();
+            RewardedVideoAdDidClose?.Invoke();
+            return true;
+        }
+        public void Click() => RewardedVideoAdDidClick?.Invoke();
+    }
+
+    public class NativeAd : FacebookAd
+    {
+        public event Action NativeAdDidLoad, NativeAdWillLogImpression, NativeAdDidClick;
+        public event Action<string> NativeAdDidFailWithError;
+        public string AdvertiserName { get; private set; }
+        public string SocialContext { get; private set; }
+        public string Body { get; private set; }
+        public string SponsoredTranslation { get; private set; }
+        public string CallToAction { get; private set; }
+        public RectTransform[] interactionViews;
+
+        public NativeAd(string placementId) : base(placementId) { }
+        public void RegisterGameObject(GameObject gameObject) => registeredTo = gameObject;
+        public void LoadAd() => Load(() =>
+        {
+            AdvertiserName = "Advertiser of " + PlacementId;
+            SocialContext = "Social context";
+            Body = "Ad body";
+            SponsoredTranslation = "Sponsored";
+            CallToAction = "Learn more";
+            NativeAdDidLoad?.Invoke();
+        }, e => NativeAdDidFailWithError?.Invoke(e));
+        /// <summary>The ad's views are on screen, which logs its impression.</summary>
+        public void RegisterGameObjectsForInteraction(RectTransform mediaView, RectTransform callToAction, RectTransform icon, Camera camera)
+        {
+            interactionViews = new[] { mediaView, callToAction, icon };
+            NativeAdWillLogImpression?.Invoke();
+        }
+        public void Click() => NativeAdDidClick?.Invoke();
+
+        public static implicit operator bool(NativeAd ad) => ad != null && !ad.disposed;
+    }
+}

@@ -1,0 +1,107 @@
+// Stand-in for the ConsoliAds mediation core (plugin scripts, compiled with the game's scripts as in
+// Unity): an ad service, not rebuilt. It loads, shows and answers availability for the game's calls,
+// raises its events (initialize raises the init event; a shown rewarded video counts as watched and
+// raises the completed event on a later frame, since the scripts subscribe after showing), and
+// records what the network adapters report to it. Called members only.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace ConsoliAdsApp { }
+namespace ConsoliDLL { }
+
+public class ConsoliAds : MonoBehaviour
+{
+    public static ConsoliAds Instance;
+
+    public static event Action onConsoliAdsInitializationSuccess;
+    public static event Action onRewardedVideoAdCompletedEvent;
+    public static event Action<AdNetworkName> onNativeAdLoadedEvent;
+
+    public bool ChildDirected;
+    public string bundleIdentifier = "";
+    public int platform;
+
+    /// <summary>Everything the game and the adapters told the core, one line each.</summary>
+    public readonly List<string> reports = new List<string>();
+    public readonly HashSet<int> loadedRewarded = new HashSet<int>();
+    public int shownBanner = -1;
+    public CAScene lastRTBScene;
+    readonly Dictionary<int, (GameObject target, string image1, string image2)> nativeAds = new Dictionary<int, (GameObject, string, string)>();
+
+    static ConsoliAds() => Host.OnReset += () =>
+    {
+        onConsoliAdsInitializationSuccess = null;
+        onRewardedVideoAdCompletedEvent = null;
+        onNativeAdLoadedEvent = null;
+    };
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Report(string line)
+    {
+        reports.Add(line);
+        Debug.Log("ConsoliAds: " + line);
+    }
+
+    public void initialize(bool userConsent)
+    {
+        Report("initialize " + userConsent);
+        onConsoliAdsInitializationSuccess?.Invoke();
+    }
+
+    public void LoadRewarded(int index)
+    {
+        Report("LoadRewarded " + index);
+        loadedRewarded.Add(index);
+    }
+    public bool IsRewardedVideoAvailable(int index) => loadedRewarded.Contains(index);
+    public void ShowRewardedVideo(int index)
+    {
+        Report("ShowRewardedVideo " + index);
+        if (!loadedRewarded.Remove(index)) return;
+        StartCoroutine(CompleteRewarded());
+    }
+    IEnumerator CompleteRewarded()
+    {
+        yield return null;
+        onRewardedVideoAdCompletedEvent?.Invoke();
+    }
+
+    public bool IsInterstitialAvailable(int index) => true;
+    public void ShowInterstitial(int index) => Report("ShowInterstitial " + index);
+    public void ShowBanner(int index) { Report("ShowBanner " + index); shownBanner = index; }
+    public void HideBanner() { Report("HideBanner"); shownBanner = -1; }
+
+    public void ConfigureAdmobNativeAd(int index, GameObject target, string image1, string image2) => nativeAds[index] = (target, image1, image2);
+    public void ShowNativeAd(int index)
+    {
+        Report("ShowNativeAd " + index);
+        onNativeAdLoadedEvent?.Invoke(AdNetworkName.ADMOBNATIVEAD);
+    }
+    public void onGUIForNativeAd(int index) { }
+    public void onDestroyForNativeAd(int index) => nativeAds.Remove(index);
+
+    // What the network adapters report.
+    public void onAdNetworkInitialized(AdNetworkName network, bool success, bool isInterstitial) => Report("onAdNetworkInitialized " + network + " " + success);
+    public void onAdLoadSuccess(AdNetworkName network, AdFormat format) => Report("onAdLoadSuccess " + network + " " + format);
+    public void onAdLoadFailed(AdNetworkName network, AdFormat format) => Report("onAdLoadFailed " + network + " " + format);
+    public void onAdShowSuccess(AdNetworkName network, AdFormat format) => Report("onAdShowSuccess " + network + " " + format);
+    public void onAdClosed(AdNetworkName network, AdFormat format) => Report("onAdClosed " + network + " " + format);
+    public void onAdClick(AdNetworkName network, AdFormat format) => Report("onAdClick " + network + " " + format);
+    public void onRewardedVideoAdCompleted(AdNetworkName network)
+    {
+        Report("onRewardedVideoAdCompleted " + network);
+        onRewardedVideoAdCompletedEvent?.Invoke();
+    }
+    public void onGetRTBSuccess(AdFormat format, int sceneIndex, CAScene scene)
+    {
+        lastRTBScene = scene;
+        Report("onGetRTBSuccess " + format + " " + sceneIndex);
+    }
+    public void onGetRTBFail(AdFormat format, int sceneIndex) => Report("onGetRTBFail " + format + " " + sceneIndex);
+}

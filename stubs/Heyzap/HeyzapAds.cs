@@ -1,0 +1,19 @@
+// Stand-in for the Heyzap SDK: an ad service, not rebuilt; it keeps what it was told.
+using UnityEngine;
+
+namespace Heyzap
+{
+    public static class HeyzapAds
+    {
+        public static bool? gdprConsent;
+        public static string publisherId;
+        public static int options;
+        public static bool started, debugLogsHidden;
+
+        static HeyzapAds() => Host.OnReset += () => { gdprConsent = null; publisherId = null; options = 0; started = debugLogsHidden = false; };
+
+        public static void SetGdprConsent(bool consent) => gdprConsent = consent;
+        public static void Start(string publisherId, int options) { HeyzapAds.publisherId = publisherId; HeyzapAds.options = options; started = true; }
+        public static void HideDebugLogs() => debugLogsHidden = true;
+    }
+}

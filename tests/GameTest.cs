@@ -1,0 +1,33 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty engine, as a fresh start of the player would: no objects, no
+/// saved preferences, and the scripts' static state back at its start.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        Host.Echo = false;
+        ResetStatics(typeof(Global));
+        ResetStatics(typeof(Fade));
+        Global.soundOn = true;
+    }
+
+    public void Dispose() => Host.Reset();
+
+    /// <summary>Sets a script's static fields and events back to their defaults.</summary>
+    protected static void ResetStatics(Type type)
+    {
+        foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+    }
+
+    protected static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+}
