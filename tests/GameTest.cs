@@ -30,4 +30,13 @@ public abstract class GameTest : IDisposable
     }
 
     protected static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+    /// <summary>Clicks the active button at a path, as the player would.</summary>
+    protected static void Click(string path)
+    {
+        GameObject target = GameObject.Find(path);
+        Assert.True(target != null, "no active object at " + path);
+        Assert.True(Host.Click(target.GetComponent<UnityEngine.UI.Button>()), path + " did not respond");
+        Host.Step();
+    }
 }

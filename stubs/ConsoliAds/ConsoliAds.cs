@@ -37,9 +37,16 @@ public class ConsoliAds : MonoBehaviour
         onNativeAdLoadedEvent = null;
     };
 
+    // One core for the whole run: a copy that comes with a later scene goes away.
     void Awake()
     {
+        if (Instance != null && Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
+        DontDestroyOnLoad(gameObject);
     }
 
     void Report(string line)

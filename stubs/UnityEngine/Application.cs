@@ -77,7 +77,8 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Host.Exceptions.Add(exception);
-            Write(exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace);
+            string where = exception.StackTrace?.Split('\n')[0].Trim();
+            Write(exception.GetType().Name + ": " + exception.Message + (where != null ? " (" + where + ")" : ""));
         }
     }
 

@@ -141,7 +141,8 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform t in go.transform.children.ToArray()) DestroyNow(t.gameObject);
-                foreach (Component c in go.components.ToArray()) DestroyNow(c);
+                foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
+                go.transform.destroyed = true;
                 go.transform.parentTransform?.children.Remove(go.transform);
                 roots.Remove(go.transform);
                 objects.Remove(go);
@@ -149,7 +150,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                if (c is Transform && !c.go.destroyed) { DestroyNow(c.go); return; }
+                if (c is Transform) { DestroyNow(c.go); return; }
                 if (c is MonoBehaviour b)
                 {
                     if (b.live) { b.live = false; Messages.Send(b, "OnDisable", null); }

@@ -104,7 +104,16 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => buttonsNow.Contains(button) && !buttonsBefore.Contains(button);
         public static bool GetMouseButtonUp(int button) => !buttonsNow.Contains(button) && buttonsBefore.Contains(button);
         public static Vector3 mousePosition { get; private set; }
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
+        /// <summary>An axis the host set, else Unity's default key axes (WASD and the arrows).</summary>
+        public static float GetAxis(string axisName)
+        {
+            if (axes.TryGetValue(axisName, out float v)) return v;
+            float Keys(KeyCode plus, KeyCode plusAlt, KeyCode minus, KeyCode minusAlt) =>
+                (GetKey(plus) || GetKey(plusAlt) ? 1f : 0f) - (GetKey(minus) || GetKey(minusAlt) ? 1f : 0f);
+            if (axisName == "Horizontal") return Keys(KeyCode.D, KeyCode.RightArrow, KeyCode.A, KeyCode.LeftArrow);
+            if (axisName == "Vertical") return Keys(KeyCode.W, KeyCode.UpArrow, KeyCode.S, KeyCode.DownArrow);
+            return 0f;
+        }
         public static int touchCount => touchList.Count;
         public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index)

@@ -71,7 +71,10 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        // A pair is also told apart by the bodies its colliders hang on, so a collider that gets or
+        // loses a Rigidbody (picked up, dropped) enters again, as Unity re-registers it.
+        internal readonly record struct Pair(Collider a, Collider b, Rigidbody bodyA, Rigidbody bodyB);
+        internal static readonly HashSet<Pair> touching = new HashSet<Pair>();
 
         static IEnumerable<Collider> Live() =>
             Host.Find(typeof(Collider), false).Cast<Collider>().Where(c => c.enabled);
@@ -130,30 +133,31 @@ namespace UnityEngine
         internal static void Step()
         {
             var live = Live().Select(c => (c, box: c.WorldBounds(), body: c.attachedRigidbody)).ToList();
-            var now = new HashSet<(Collider, Collider)>();
+            var now = new HashSet<Pair>();
             for (int i = 0; i < live.Count; i++)
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     var a = live[i]; var b = live[j];
                     if (!(a.c.isTrigger || b.c.isTrigger) || (a.body == null && b.body == null)) continue;
                     if (a.c.gameObject == b.c.gameObject || (a.body != null && a.body == b.body)) continue;
-                    if (Overlap(a.box, b.box)) now.Add(a.c.id < b.c.id ? (a.c, b.c) : (b.c, a.c));
+                    if (a.c.id > b.c.id) (a, b) = (b, a);
+                    if (Overlap(a.box, b.box)) now.Add(new Pair(a.c, b.c, a.body, b.body));
                 }
             var liveSet = new HashSet<Collider>(live.Select(l => l.c));
-            var before = new HashSet<(Collider, Collider)>(touching);
+            var before = new HashSet<Pair>(touching);
             touching.Clear();
-            foreach (var pair in before)
+            foreach (Pair pair in before)
                 // A collider switched off or gone just leaves the pair, with no message, as in Unity.
-                if (!now.Contains(pair) && liveSet.Contains(pair.Item1) && liveSet.Contains(pair.Item2)) Tell(pair, "OnTriggerExit");
-            foreach (var pair in now)
+                if (!now.Contains(pair) && liveSet.Contains(pair.a) && liveSet.Contains(pair.b)) Tell(pair, "OnTriggerExit");
+            foreach (Pair pair in now)
             {
-                if (!pair.Item1 || !pair.Item2 || !pair.Item1.enabled || !pair.Item2.enabled) continue;
+                if (!pair.a || !pair.b || !pair.a.enabled || !pair.b.enabled) continue;
                 touching.Add(pair);
                 Tell(pair, before.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
             }
         }
 
-        static void Tell((Collider a, Collider b) pair, string message)
+        static void Tell(Pair pair, string message)
         {
             Send(pair.a, pair.b, message);
             Send(pair.b, pair.a, message);
