@@ -135,6 +135,9 @@ public class LevelManager : MonoBehaviour
 
         yield return new WaitForSeconds(1.5f);
 
+        // The end screenshot is taken before the panel shows, then loaded onto it.
+        yield return Manager.manager.StartCoroutine(Manager.manager.TakeScreenshot());
+        Manager.manager.StartCoroutine(Manager.manager.LoadScreenShot());
         Manager.manager.LevelEndPanel.SetActive(true);
         MonoSingleton<CallAndroidHelper>.instance.CallAndroid("100", null);
         yield return StartCoroutine(accuracyChecker.CountAccuracy());

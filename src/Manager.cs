@@ -1141,7 +1141,7 @@ public class Manager : MonoBehaviour
         {
             Global.Level = LevelNum + 1;
             Time.timeScale = 1f;
-            Application.LoadLevel("LevelSelection");
+            Application.LoadLevel(Application.loadedLevel);
             MonoSingleton<CallAndroidHelper>.instance.CallAndroid("101", null);
         }
     }

@@ -273,8 +273,8 @@ namespace UnityEngine
 
         public static void KeyDown(KeyCode key) => Input.heldKeys.Add(key);
         public static void KeyUp(KeyCode key) => Input.heldKeys.Remove(key);
-        /// <summary>Holds a key for one frame.</summary>
-        public static void Press(KeyCode key) { KeyDown(key); Step(); KeyUp(key); }
+        /// <summary>Holds a key for one frame, then lets it go for the next.</summary>
+        public static void Press(KeyCode key) { KeyDown(key); Step(); KeyUp(key); Step(); }
         public static void MouseButton(int button, bool down) { if (down) Input.heldButtons.Add(button); else Input.heldButtons.Remove(button); }
         public static void MousePosition(Vector2 position) => Input.pendingMouse = position;
         public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
