@@ -82,8 +82,7 @@ public static partial class Scenes
         Btn("Play", canvas, menu.Play);
         Btn("Settings", canvas, menu.Settings);
         Btn("Exit", canvas, menu.Back);
-        Btn("RemoveAds", canvas, () => menu.RemoveAds("android.barbershop.purchased"));
-        menu.removeAdsButton = Path("Canvas/RemoveAds");
+        menu.removeAdsButton = Btn("RemoveAds", canvas, () => menu.RemoveAds("android.barbershop.purchased")).gameObject;
         Btn("Restore", canvas, menu.RestorePurchase);
         Btn("More", canvas, menu.Slider);
         Button volume = Btn("Volume", canvas, menu.VolumeOffOn);
@@ -179,24 +178,25 @@ public static partial class Scenes
         selection.lodingBar = Picture("Bar", selection.loading.transform);
         selection.lodingBar.type = Image.Type.Filled;
         selection.PlayBtn = Btn("Play", canvas, selection.Play).gameObject;
-        selection.unLockLevelButton = Btn("UnlockLevel", canvas, selection.ShowRewardedVideoToUnLockLevel).gameObject;
         selection.UnlockAllGameButton = Btn("UnlockAllGame", canvas).gameObject;
         selection.UnlockAllLevelButton = Btn("UnlockAllLevels", canvas).gameObject;
         selection.adNotAvailablePanel = Picture("AdNotAvailable", canvas, false).gameObject;
         Btn("Close", selection.adNotAvailablePanel.transform, selection.DisableAdNotAvaiablePanel);
 
-        // The video offers; their texts are set by AnalyticsCallerManager.
+        // The video offers; their texts are set by AnalyticsCallerManager. The button that asks
+        // is remembered, so the reward goes to the level or to the shop.
         GameObject popups = Obj("Popups", canvas);
         selection.WatchVideoUnlockLevel = Obj("watchVideoUnlockLevelPanel", popups.transform, false);
         Label("Text", Picture("Image", selection.WatchVideoUnlockLevel.transform).transform);
         Button watchLevel = Btn("level", selection.WatchVideoUnlockLevel.transform);
         watchLevel.onClick.AddListener(() => selection.SetButton(watchLevel.gameObject));
-        watchLevel.onClick.AddListener(selection.WatchVideoToUnlockLevel);
+        watchLevel.onClick.AddListener(selection.ShowRewardedVideoToUnLockLevel);
+        selection.unLockLevelButton = Btn("UnlockLevel", canvas, () => selection.WatchVideoUnlockLevel.SetActive(true)).gameObject;
         GameObject freeCoins = Obj("watchVideoFreeCoins", popups.transform, false);
         Label("Text", Picture("Image", freeCoins.transform).transform);
         Button watchCoins = Btn("shop", freeCoins.transform);
         watchCoins.onClick.AddListener(() => selection.SetButton(watchCoins.gameObject));
-        watchCoins.onClick.AddListener(selection.WatchVideoToUnlockLevel);
+        watchCoins.onClick.AddListener(() => ConsoliAds.Instance.ShowRewardedVideo(6));
         GameObject gotCoins = Obj("YouGotCoins", popups.transform, false);
         Transform gotImage = Picture("Image", gotCoins.transform).transform;
         Label("Text", gotImage);

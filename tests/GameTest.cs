@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -30,6 +31,27 @@ public abstract class GameTest : IDisposable
     }
 
     protected static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+    /// <summary>Starts the game at its main menu, as the player does.</summary>
+    protected static void OpenMenu()
+    {
+        Scenes.Register();
+        Host.LoadScene("MainMenu");
+        Host.Step();
+    }
+
+    /// <summary>Loads the gameplay scene at a level, as the level selection does.</summary>
+    protected static void OpenLevel(int level)
+    {
+        Scenes.Register();
+        Global.Level = level;
+        Host.LoadScene("GamePlay13");
+        Host.Step();
+    }
+
+    protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+    protected static GameObject At(string path) => GameObject.Find(path);
+    protected static string TextAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
     /// <summary>Clicks the active button at a path, as the player would.</summary>
     protected static void Click(string path)
