@@ -75,11 +75,11 @@ public class InAppConsoli : MonoBehaviour {
 	
 	// Unlock all IAP made
 	static void OnUnlockAll(){	
-		// Writes "UnlockPremium", while InAppHandler and LcokedPickable test "UnlockAll", so this
-		// purchase does not satisfy those checks.
+		// Writes "UnlockPremium" and "UnlockAll", the key that InAppHandler, LcokedPickable,
+		// EnvoirnmentSelection and Main_Menu read.
 		PlayerPrefs.SetString ("UnlockPremium", "Unlocked");				
 		Global.hasPremium = true;
-		Global.hasPremium = true;
+		PlayerPrefs.SetString ("UnlockAll", "Unlocked");
 		
 	}
 	
