@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The start: does the player's part. It loads the main menu and runs frames, one command a line
 /// from stdin: click PATH, key NAME, touch X Y, move X Y, release, wait SECONDS, show PATH, quit.
-/// Progress is saved in the folder given as the first argument (default: save).
+/// Progress is saved in the folder given as the first argument (default: save); a second argument
+/// names the platform the player runs as (default LinuxPlayer; e.g. Android).
 /// </summary>
 public static class Program
 {
@@ -18,6 +19,7 @@ public static class Program
     public static void Main(string[] args)
     {
         Host.PersistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
+        if (args.Length > 1) Host.Platform = Enum.Parse<RuntimePlatform>(args[1], true);
         Host.Echo = false;
         Scenes.Register();
         Host.LoadScene("MainMenu");
