@@ -405,7 +405,7 @@ public static partial class Scenes
             instrument.IKTarget = Obj("IK", tool.transform).transform;
             GameObject blade = Obj("Blade", tool.transform);
             blade.tag = names[i].StartsWith("Brush") ? "Brush" : "Blade";
-            BoxCollider edge = Box(blade, Vector3.one * 0.15f, true);
+            BoxCollider edge = Box(blade, Vector3.one * 0.12f, true);
             edge.enabled = false;
             Body(blade);
             instrument.TriggeringColliders = new Collider[] { edge };

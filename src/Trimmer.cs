@@ -46,7 +46,7 @@ public class Trimmer : Instrument
         {
 
             //this is conrtolling loop over instrument particle energy, if it vanish the blood no long comes out
-            if (currentInsCutDelay >= 0f)                       //if it is above 0, contineously reduce it
+            if (currentInsCutDelay > 0f)                        //if it is above 0, contineously reduce it
             {
                 currentInsCutDelay -= Time.deltaTime;
                 TriggeringCollidersState(true);

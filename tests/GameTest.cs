@@ -49,7 +49,39 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
+    /// <summary>A level past its task card (levels after the first) and its opening cutscene.</summary>
+    protected static void PlayLevel(int level)
+    {
+        OpenLevel(level);
+        if (level != 1) Click("Canvas/GamePlay/TaskStyle");
+        Host.Run(2);
+    }
+
+    /// <summary>Picks the cape, then puts it on the customer, with the crosshair's Pick button.</summary>
+    protected static void PutOnCape()
+    {
+        Click("Canvas/FPSPanel/Pick");
+        Host.Run(4);
+        Click("Canvas/FPSPanel/Pick");
+        Host.Run(3);
+    }
+
+    /// <summary>A finger on the screen over a world point of the main camera's view.</summary>
+    protected static void TouchAt(Vector3 world, bool begin = false)
+    {
+        Host.Touch(0, Camera.main.WorldToScreenPoint(world));
+        Host.Step();
+    }
+
+    protected static void Release()
+    {
+        Host.Touch(0, null);
+        Host.Step();
+    }
+
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+    /// <summary>An object of that type whether active or not.</summary>
+    protected static T Any<T>() where T : Object => (T)Resources.FindObjectsOfTypeAll(typeof(T))[0];
     protected static GameObject At(string path) => GameObject.Find(path);
     protected static string TextAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 

@@ -1,0 +1,133 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Barber mode: a touch picks a tool, which cuts the hair it is dragged over.</summary>
+public class CuttingTests : GameTest
+{
+    /// <summary>A level with this tool in the right hand, switched to barber mode.</summary>
+    static Instrument BarberMode(string tool)
+    {
+        PlayLevel(2);
+        Find<ChefController>().curPicked = At("DefaultTools/" + tool).GetComponent<Pickable>();
+        Any<ControllerConverter>().Shift();
+        Host.Step();
+        return Any<ControllerConverter>().curInstrument;
+    }
+
+    static AccuracyCalculator Accuracy => Manager.manager.levelManager.accuracyChecker;
+    static Collider Blade(Instrument tool) => tool.TriggeringColliders[0];
+
+    [Fact]
+    public void A_touch_picks_the_scissor_which_cuts_the_hair_it_is_dragged_over()
+    {
+        Instrument scissor = BarberMode("Scissor");
+        TouchAt(scissor.transform.position);
+        Assert.True(scissor.Using);
+        Assert.Equal("Scissor", TextAt("Canvas/BarberPanel/ToolName"));
+
+        foreach (GameObject hair in Accuracy.RemovingHairs.Where((h, i) => i % 5 == 2)) TouchAt(hair.transform.position);
+        Host.Step();
+        Assert.Equal(3, Accuracy.RemovingHairs.Count(h => !h.activeSelf));
+        Assert.All(Accuracy.StylingHaris, h => Assert.True(h.activeSelf));
+        Assert.Equal(3, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Particle(Clone)"));
+
+        Release();
+        Assert.False(scissor.Using);
+        Assert.False(Blade(scissor).enabled);
+        Host.Run(3);
+        Assert.False(At("Canvas/GamePlay/Done"));
+    }
+
+    [Fact]
+    public void Accuracy_of_half_or_more_shows_the_done_button()
+    {
+        Instrument scissor = BarberMode("Scissor");
+        TouchAt(scissor.transform.position);
+        foreach (GameObject hair in Accuracy.RemovingHairs.Where((h, i) => i % 5 < 2)) TouchAt(hair.transform.position);
+        Release();
+        Host.Run(3);
+        // 6 of 15 removed (28) plus all 5 styling hairs (30).
+        Assert.Equal(58f, Accuracy.Accuracy, 3);
+        Assert.True(At("Canvas/GamePlay/Done"));
+    }
+
+    [Fact]
+    public void Accuracy_sums_both_shares_and_a_share_under_5_zeroes_it()
+    {
+        PlayLevel(2);
+        LevelManager level = Manager.manager.levelManager;
+        float Count()
+        {
+            level.StartCoroutine(Accuracy.CountAccuracy());
+            Host.Run(1.1f);
+            return Accuracy.Accuracy;
+        }
+        foreach (GameObject hair in Accuracy.RemovingHairs.Take(9)) hair.SetActive(false);
+        Assert.Equal(72f, Count(), 3);
+
+        Accuracy.StylingHaris[0].GetComponent<MeshRenderer>().enabled = false;
+        Accuracy.StylingHaris[1].SetActive(false);
+        Assert.Equal(60f, Count(), 3);
+
+        foreach (GameObject hair in Accuracy.StylingHaris) hair.SetActive(false);
+        Assert.Equal(0f, Count());
+    }
+
+    [Fact]
+    public void The_blades_cut_for_the_cut_delay_then_rest_for_the_stop_delay()
+    {
+        foreach (string tool in new[] { "Scissor", "Trimmer" })
+        {
+            Host.Reset();
+            ResetStatics(typeof(Global));
+            Instrument instrument = BarberMode(tool);
+            TouchAt(instrument.transform.position);
+            Assert.True(Blade(instrument).enabled);
+            Host.Run(1.05f);
+            Assert.False(Blade(instrument).enabled);
+            Host.Run(0.25f);
+            Assert.True(Blade(instrument).enabled);
+        }
+    }
+
+    [Fact]
+    public void A_tool_already_in_use_is_not_picked_again()
+    {
+        Instrument scissor = BarberMode("Scissor");
+        Vector3 start = scissor.transform.position;
+        scissor.Using = true;
+        TouchAt(start);
+        TouchAt(start + new Vector3(-0.3f, 0.2f, 0));
+        Assert.Equal(start, scissor.transform.position);
+        Assert.False(Blade(scissor).enabled);
+    }
+
+    [Fact]
+    public void The_brush_foams_the_hair_and_enough_foam_makes_the_razor_pickable()
+    {
+        PlayLevel(3);
+        Host.Run(1);
+        Assert.Equal("Untagged", At("DefaultTools/Razor").tag);
+        Find<ChefController>().curPicked = At("DefaultTools/Brush").GetComponent<Pickable>();
+        Any<ControllerConverter>().Shift();
+        Host.Step();
+        Instrument brush = Any<ControllerConverter>().curInstrument;
+
+        // The middle row's first columns: each touch foams its column's three hairs.
+        TouchAt(brush.transform.position);
+        TouchAt(Accuracy.RemovingHairs[5].transform.position);
+        TouchAt(Accuracy.RemovingHairs[6].transform.position);
+        Host.Step();
+        Assert.Equal(6, FoamChecker.foam.FoamCount);
+        Assert.Equal("Untagged", At("DefaultTools/Razor").tag);
+
+        TouchAt(Accuracy.RemovingHairs[7].transform.position);
+        TouchAt(Accuracy.RemovingHairs[8].transform.position);
+        Host.Step();
+        Assert.Equal(12, FoamChecker.foam.FoamCount);
+        Assert.All(Accuracy.RemovingHairs, h => Assert.True(h.activeSelf));
+        Assert.Equal("Foam", Accuracy.RemovingHairs[0].GetComponent<MeshRenderer>().material.name);
+        Assert.Equal("Pickable", At("DefaultTools/Razor").tag);
+    }
+}
