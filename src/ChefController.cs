@@ -326,7 +326,7 @@ public class ChefController : MonoBehaviour
         }
          leftHandRLerp = StartCoroutine(LerpLeftRWeight(1,2,0.1f));
         // A delay of 1 holds the lean at the burner for one second before returning.
-        StartCoroutine(LeanForward(false, leftStickTarget, 1));
+        StartCoroutine(LeanForward(true, leftStickTarget, 1));
 
         yield return new WaitUntil(() => brunerGrabed == true);
         animator.SetBool("L_Burner", true);

@@ -79,6 +79,11 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
+    protected static void Near(Vector3 expected, Vector3 actual) =>
+        Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " is not " + actual);
+    protected static void Near(Quaternion expected, Quaternion actual) =>
+        Assert.True(Quaternion.Angle(expected, actual) < 0.1f, expected.eulerAngles + " is not " + actual.eulerAngles);
+
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     /// <summary>An object of that type whether active or not.</summary>
     protected static T Any<T>() where T : Object => (T)Resources.FindObjectsOfTypeAll(typeof(T))[0];

@@ -236,16 +236,23 @@ namespace UnityEngine
                 if (b.live && b.started) Messages.Send(b, message, arg);
         }
 
+        // A repeating invoke faster than the frame catches up, several calls in one frame.
         static void RunInvokes()
         {
-            foreach (Invocation inv in invokes.ToArray())
+            foreach (Invocation first in invokes.ToArray())
             {
-                if (Time.time < inv.at || Time.frameCount <= inv.frame || !invokes.Contains(inv)) continue;
-                invokes.Remove(inv);
-                if (inv.owner.destroyed) continue;
-                if (inv.rate >= 0) invokes.Add(new Invocation { owner = inv.owner, method = inv.method, at = inv.at + Math.Max(inv.rate, 1e-4f), frame = Time.frameCount, rate = inv.rate });
-                if (!Messages.Send(inv.owner, inv.method, null))
-                    Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
+                Invocation inv = first;
+                for (int calls = 0; calls < 1000; calls++)
+                {
+                    if (Time.time < inv.at || Time.frameCount <= inv.frame || !invokes.Contains(inv)) break;
+                    invokes.Remove(inv);
+                    if (inv.owner.destroyed) break;
+                    if (inv.rate >= 0)
+                        invokes.Add(inv = new Invocation { owner = inv.owner, method = inv.method, at = inv.at + Math.Max(inv.rate, 1e-4f), frame = inv.frame, rate = inv.rate });
+                    if (!Messages.Send(inv.owner, inv.method, null))
+                        Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
+                    if (inv.rate < 0) break;
+                }
             }
         }
 
