@@ -415,7 +415,7 @@ public class HairDemo : MonoBehaviour
     }
     public Vector3 GetDirection(Transform fromDirection, Transform toDirection)
     {
-        Vector3 direction = toDirection.position - fromDirection.position;
+        Vector3 direction = fromDirection.position - toDirection.position;
         float distance = direction.magnitude;
         direction /= distance;
         return direction;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's camera, rendering, audio and animation. The camera projects with a plain
-// perspective (screen points to rays and world points and back); the rest keeps state only, as
-// nothing is drawn or heard: colours, texture offsets, enabled flags, line points, audio playing
-// flags, animator parameters and IK values. Textures read their size from a PNG header, and
+// perspective or orthographic view (screen points to rays and world points and back); the rest
+// keeps state only, as nothing is drawn or heard: colours, texture offsets, enabled flags, line
+// points, audio playing flags, animator parameters and IK values. Textures read their size from a PNG header, and
 // CaptureScreenshot writes a blank PNG of the screen's size.
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,8 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public bool orthographic;
+        public float orthographicSize = 5f;
         public int cullingMask = -1;
 
         public static Camera main =>
@@ -22,19 +24,24 @@ namespace UnityEngine
         float Aspect => (float)Screen.width / Screen.height;
         float TanHalf => (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
-        Vector3 ViewDirection(Vector3 screen) => new Vector3(
-            (2f * screen.x / Screen.width - 1f) * TanHalf * Aspect,
-            (2f * screen.y / Screen.height - 1f) * TanHalf, 1f);
-
-        public Ray ScreenPointToRay(Vector3 position)
+        // The screen point in view space at depth z: a frustum for perspective, a box for orthographic.
+        Vector3 View(Vector3 screen, float z)
         {
-            Vector3 dir = transform.rotation * ViewDirection(position);
-            return new Ray(transform.position + dir * nearClipPlane, dir);
+            float x = 2f * screen.x / Screen.width - 1f, y = 2f * screen.y / Screen.height - 1f;
+            return orthographic
+                ? new Vector3(x * orthographicSize * Aspect, y * orthographicSize, z)
+                : new Vector3(x * TanHalf * Aspect * z, y * TanHalf * z, z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * (ViewDirection(position) * position.z);
+
+        public Ray ScreenPointToRay(Vector3 position) => orthographic
+            ? new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.forward)
+            : new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.rotation * View(position, 1f));
+        public Vector3 ScreenToWorldPoint(Vector3 position) => transform.position + transform.rotation * View(position, position.z);
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            if (orthographic)
+                return new Vector3((v.x / (orthographicSize * Aspect) + 1f) * 0.5f * Screen.width, (v.y / orthographicSize + 1f) * 0.5f * Screen.height, v.z);
             if (Math.Abs(v.z) < 1e-6f) return new Vector3(0, 0, v.z);
             return new Vector3((v.x / v.z / (TanHalf * Aspect) + 1f) * 0.5f * Screen.width, (v.y / v.z / TanHalf + 1f) * 0.5f * Screen.height, v.z);
         }
