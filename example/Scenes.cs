@@ -108,24 +108,10 @@ public static partial class Scenes
         Btn("Close", settings.transform, menu.SeetingsCancel);
         Button volume2 = Btn("Volume", settings.transform, menu.VolumeOffOn);
         menu.Volume = new[] { volume, volume2 };
-        menu.QDropDown = Obj("Quality", settings.transform).Add<Dropdown>();
-        menu.QDropDown.onValueChanged.AddListener(_ => menu.QualitySetting());
-        string[] qualities = { "Low", "Medium", "High" };
-        for (int i = 0; i < qualities.Length; i++)
-        {
-            int value = i;
-            Btn(qualities[i], menu.QDropDown.transform, () => menu.QDropDown.value = value);
-        }
+        menu.QDropDown = Choices("Quality", settings.transform, menu.QualitySetting, "Low", "Medium", "High");
         menu.QImage = Picture("QualityImage", settings.transform);
         menu.QualitySprites = new[] { Art("Low"), Art("Medium"), Art("High") };
-        menu.RDropDown = Obj("Resolution", settings.transform).Add<Dropdown>();
-        menu.RDropDown.onValueChanged.AddListener(_ => menu.ResolutionSetting());
-        string[] resolutions = { "Native", "854x480", "1024x600", "1280x800" };
-        for (int i = 0; i < resolutions.Length; i++)
-        {
-            int value = i;
-            Btn(resolutions[i], menu.RDropDown.transform, () => menu.RDropDown.value = value);
-        }
+        menu.RDropDown = Choices("Resolution", settings.transform, menu.ResolutionSetting, "Native", "854x480", "1024x600", "1280x800");
 
         menu.NotePenal = Picture("NotePanel", canvas, false).gameObject;
         Btn("OK", menu.NotePenal.transform, menu.HideNote);
@@ -140,6 +126,19 @@ public static partial class Scenes
         menu.adNotAvailablePanel = Picture("AdNotAvailable", canvas, false).gameObject;
         Tween<TweenPosition>(Label("Text", menu.adNotAvailablePanel.transform, "No video available now").gameObject);
         Btn("Close", menu.adNotAvailablePanel.transform, menu.DisableAdNotAvaiablePanel);
+    }
+
+    /// <summary>A dropdown whose options are buttons; a new choice runs onChange.</summary>
+    static Dropdown Choices(string name, Transform parent, UnityEngine.Events.UnityAction onChange, params string[] options)
+    {
+        Dropdown dropdown = Obj(name, parent).Add<Dropdown>();
+        dropdown.onValueChanged.AddListener(_ => onChange());
+        for (int i = 0; i < options.Length; i++)
+        {
+            int value = i;
+            Btn(options[i], dropdown.transform, () => dropdown.value = value);
+        }
+        return dropdown;
     }
 
     // ---- LevelSelection ------------------------------------------------------------------------

@@ -43,6 +43,7 @@ public class HandsTests : GameTest
         Assert.True(At("Canvas/BarberPanel"));
         DummyHands dummy = Find<DummyHands>();
         Assert.Equal(dummy.RightTarget.position, dummy.anim.GetIKPosition(AvatarIKGoal.RightHand));
+        Assert.Equal(1f, dummy.anim.GetIKPositionWeight(AvatarIKGoal.RightHand));
 
         Click("Canvas/BarberPanel/SwitchHands");
         Assert.Null(dummy.RightTarget);

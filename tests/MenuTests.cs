@@ -65,6 +65,7 @@ public class MenuTests : GameTest
         Click("Canvas/SettingsPanel/Box/Resolution/854x480");
 
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(0, QualitySettings.GetQualityLevel());
         Assert.Equal(2, Global.QIndex);
         Assert.Equal((854, 480), (Screen.width, Screen.height));
         Click("Canvas/SettingsPanel/Box/Close");

@@ -63,10 +63,5 @@ namespace AdColony
             OnRewardGranted?.Invoke(ad.ZoneId, true, "", 1);
             OnClosed?.Invoke(ad);
         }
-
-        /// <summary>The player clicks the ad.</summary>
-        public static void Click(InterstitialAd ad) => OnClicked?.Invoke(ad);
-        /// <summary>A loaded ad expires before it is shown.</summary>
-        public static void Expire(InterstitialAd ad) => OnExpiring?.Invoke(ad);
     }
 }

@@ -4,6 +4,8 @@
 using System;
 using UnityEngine;
 
+// Nobody clicks an ad here, so the click events are never raised.
+#pragma warning disable CS0067
 namespace AudienceNetwork
 {
     public enum AdSize { BANNER_HEIGHT_50, BANNER_HEIGHT_90, RECTANGLE_HEIGHT_250 }
@@ -26,7 +28,6 @@ namespace AudienceNetwork
             else { loaded = true; didLoad?.Invoke(); }
         });
         public void Dispose() { disposed = true; loaded = false; }
-        public bool IsValid() => !disposed;
     }
 
     public class AdView : FacebookAd
@@ -45,7 +46,6 @@ namespace AudienceNetwork
             AdViewWillLogImpression?.Invoke();
             return true;
         }
-        public void Click() => AdViewDidClick?.Invoke();
     }
 
     public class InterstitialAd : FacebookAd
@@ -63,7 +63,6 @@ namespace AudienceNetwork
             InterstitialAdDidClose?.Invoke();
             return true;
         }
-        public void Click() => InterstitialAdDidClick?.Invoke();
     }
 
     public class RewardedVideoAd : FacebookAd
@@ -81,7 +80,6 @@ namespace AudienceNetwork
             RewardedVideoAdDidClose?.Invoke();
             return true;
         }
-        public void Click() => RewardedVideoAdDidClick?.Invoke();
     }
 
     public class NativeAd : FacebookAd
@@ -112,7 +110,6 @@ namespace AudienceNetwork
             interactionViews = new[] { mediaView, callToAction, icon };
             NativeAdWillLogImpression?.Invoke();
         }
-        public void Click() => NativeAdDidClick?.Invoke();
 
         public static implicit operator bool(NativeAd ad) => ad != null && !ad.disposed;
     }

@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+// Nobody clicks an ad here, so the click events are never raised.
+#pragma warning disable CS0067
 namespace GoogleMobileAds.Api
 {
     public static class MobileAds
@@ -71,8 +73,6 @@ namespace GoogleMobileAds.Api
         }
         protected void Open() => OnAdOpening?.Invoke(this, EventArgs.Empty);
         protected void Close() => OnAdClosed?.Invoke(this, EventArgs.Empty);
-        /// <summary>The player clicks the ad and leaves the app.</summary>
-        public void Click() => OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
         public bool IsLoaded() => loaded;
     }
 
@@ -98,7 +98,6 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize size, AdPosition position) { AdUnitId = adUnitId; Size = size; Position = position; }
         public void LoadAd(AdRequest request) { Load(AdUnitId); Visible = true; }
         public void Show() => Visible = true;
-        public void Hide() => Visible = false;
         public void Destroy() { Visible = false; loaded = false; }
     }
 

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static string persistentDataPath => Host.PersistentDataPath;
         public static string unityVersion => "2019.4.40f1 (stand-in)";
         public static string version => "1.0";
-        public static bool isEditor => false;
 
         public static void Quit()
         {
@@ -43,7 +42,6 @@ namespace UnityEngine
         [Obsolete("Use SceneManager.LoadScene")] public static void LoadLevel(string name) => SceneManager.LoadScene(name);
         [Obsolete("Use SceneManager.LoadScene")] public static void LoadLevel(int index) => SceneManager.LoadScene(index);
         [Obsolete("Use SceneManager.GetActiveScene")] public static int loadedLevel => Host.activeScene;
-        [Obsolete("Use SceneManager.GetActiveScene")] public static string loadedLevelName => Host.ActiveSceneName;
     }
 
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
@@ -72,7 +70,6 @@ namespace UnityEngine
         }
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
         public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Write("Warning: " + message);
         public static void LogError(object message) => Write("Error: " + message);
         public static void LogException(Exception exception)
         {
@@ -104,7 +101,6 @@ namespace UnityEngine
         static void Set<T>(string key, T value) => Values[key] = JsonSerializer.SerializeToElement(value);
 
         public static void SetInt(string key, int value) => Set(key, new object[] { "int", value });
-        public static void SetFloat(string key, float value) => Set(key, new object[] { "float", value });
         public static void SetString(string key, string value) => Set(key, new object[] { "string", value });
 
         // A value read as another type than it was stored gives the default, as in Unity.
@@ -116,7 +112,6 @@ namespace UnityEngine
             return true;
         }
         public static int GetInt(string key, int defaultValue = 0) => TryGet(key, "int", out JsonElement v) ? v.GetInt32() : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => TryGet(key, "float", out JsonElement v) ? v.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "") => TryGet(key, "string", out JsonElement v) ? v.GetString() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);

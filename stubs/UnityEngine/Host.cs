@@ -76,7 +76,6 @@ namespace UnityEngine
             scenes.RemoveAll(s => s.name == name);
             scenes.Add((name, build));
         }
-        public static string ActiveSceneName => activeScene >= 0 && activeScene < scenes.Count ? scenes[activeScene].name : "";
         internal static int SceneIndex(string name) => scenes.FindIndex(s => s.name == name);
         internal static Scene SceneAt(int index) => new Scene(index >= 0 && index < scenes.Count ? scenes[index].name : "", index);
 

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -22,7 +21,6 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
@@ -30,7 +28,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0;
+            time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0;
             frameCount = 0;
             timeScale = 1;
             fixedDeltaTime = 0.02f;
@@ -45,7 +43,6 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -73,16 +70,16 @@ namespace UnityEngine
                 if (pendingTouches.TryGetValue(t.fingerId, out Vector2? p))
                 {
                     pendingTouches.Remove(t.fingerId);
-                    if (p == null) { next.Add(new Touch { fingerId = t.fingerId, phase = TouchPhase.Ended, position = t.position, tapCount = 1 }); continue; }
+                    if (p == null) { next.Add(new Touch { fingerId = t.fingerId, phase = TouchPhase.Ended, position = t.position }); continue; }
                     Vector2 delta = p.Value - t.position;
-                    next.Add(new Touch { fingerId = t.fingerId, phase = delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved, position = p.Value, deltaPosition = delta, tapCount = 1 });
+                    next.Add(new Touch { fingerId = t.fingerId, phase = delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved, position = p.Value, deltaPosition = delta });
                 }
-                else next.Add(new Touch { fingerId = t.fingerId, phase = TouchPhase.Stationary, position = t.position, tapCount = 1 });
+                else next.Add(new Touch { fingerId = t.fingerId, phase = TouchPhase.Stationary, position = t.position });
             }
             foreach (var p in pendingTouches.ToArray())
             {
                 if (p.Value == null) continue;
-                next.Add(new Touch { fingerId = p.Key, phase = TouchPhase.Began, position = p.Value.Value, tapCount = 1 });
+                next.Add(new Touch { fingerId = p.Key, phase = TouchPhase.Began, position = p.Value.Value });
                 pendingTouches.Remove(p.Key);
             }
             touchList = next.OrderBy(t => t.fingerId).ToList();
@@ -99,7 +96,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) => keysNow.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysNow.Contains(key) && !keysBefore.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !keysNow.Contains(key) && keysBefore.Contains(key);
         public static bool GetMouseButton(int button) => buttonsNow.Contains(button);
         public static bool GetMouseButtonDown(int button) => buttonsNow.Contains(button) && !buttonsBefore.Contains(button);
         public static bool GetMouseButtonUp(int button) => !buttonsNow.Contains(button) && buttonsBefore.Contains(button);
@@ -127,12 +123,10 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
-        public static bool fullScreen { get; set; }
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
     }
 

@@ -46,15 +46,11 @@ namespace UnityEngine
         internal override (Vector3, Vector3) LocalBox => (center, Vector3.one * radius);
     }
 
-    public class CapsuleCollider : Collider { }
-    public class MeshCollider : Collider { }
-
     public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public CollisionDetectionMode collisionDetectionMode;
     }
 
@@ -62,10 +58,8 @@ namespace UnityEngine
     {
         public Vector3 point { get; set; }
         public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
@@ -94,7 +88,7 @@ namespace UnityEngine
                 {
                     best = t;
                     hit = true;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = normal, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = normal, collider = c };
                 }
             }
             return hit;

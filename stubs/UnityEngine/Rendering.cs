@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public float fieldOfView = 60f, nearClipPlane = 0.3f;
         public bool orthographic;
         public float orthographicSize = 5f;
         public int cullingMask = -1;
@@ -106,8 +106,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public static class ScreenCapture
@@ -136,7 +135,6 @@ namespace UnityEngine
             offsets = new Dictionary<string, Vector2>(source.offsets);
             mainTexture = source.mainTexture;
         }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public void SetColor(string name, Color value) => colors[name] = value;
         public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
@@ -189,8 +187,7 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public int size { get; private set; }
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font { name = fontname, size = size };
+        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font { name = fontname };
 
         /// <summary>The machine's own font files, by name.</summary>
         public static string[] GetOSInstalledFontNames()
@@ -209,16 +206,15 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop;
+        public bool mute;
         public float volume = 1f;
         bool playing, paused;
-        public AudioClip lastOneShot;
         public bool isPlaying => playing && !paused;
         public void Play() { playing = true; paused = false; }
         public void Stop() { playing = false; paused = false; }
         public void Pause() => paused = true;
         public void UnPause() => paused = false;
-        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public static class AudioListener
@@ -247,11 +243,7 @@ namespace UnityEngine
         public void SetBool(int id, bool value) => parameters[id] = value;
         public bool GetBool(string name) => parameters.TryGetValue(StringToHash(name), out object v) && (bool)v;
         public void SetInteger(string name, int value) => parameters[StringToHash(name)] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(StringToHash(name), out object v) ? (int)v : 0;
-        public void SetFloat(string name, float value) => parameters[StringToHash(name)] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(StringToHash(name), out object v) ? (float)v : 0f;
         public void SetTrigger(string name) => parameters[StringToHash(name)] = true;
-        public void ResetTrigger(string name) => parameters.Remove(StringToHash(name));
 
         (float, float, Vector3, Quaternion) Goal(AvatarIKGoal g) => ik.TryGetValue(g, out var v) ? v : (0f, 0f, Vector3.zero, Quaternion.identity);
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) { var v = Goal(goal); v.Item1 = value; ik[goal] = v; }
@@ -259,9 +251,7 @@ namespace UnityEngine
         public void SetIKPosition(AvatarIKGoal goal, Vector3 value) { var v = Goal(goal); v.Item3 = value; ik[goal] = v; }
         public void SetIKRotation(AvatarIKGoal goal, Quaternion value) { var v = Goal(goal); v.Item4 = value; ik[goal] = v; }
         public float GetIKPositionWeight(AvatarIKGoal goal) => Goal(goal).Item1;
-        public float GetIKRotationWeight(AvatarIKGoal goal) => Goal(goal).Item2;
         public Vector3 GetIKPosition(AvatarIKGoal goal) => Goal(goal).Item3;
-        public Quaternion GetIKRotation(AvatarIKGoal goal) => Goal(goal).Item4;
         public void SetLookAtPosition(Vector3 position) => lookAtPosition = position;
         public void SetLookAtWeight(float weight, float bodyWeight, float headWeight) => lookAtWeight = weight;
     }
