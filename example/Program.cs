@@ -118,6 +118,7 @@ public static class Program
         if (text != null && text.text.Length > 0) line += " \"" + text.text + "\"";
         Image image = go.GetComponent<Image>();
         if (image != null && image.type == Image.Type.Filled) line += " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+        if (go.GetComponent<Camera>() != null) line += " at " + t.position + " turned " + t.eulerAngles;
         Button button = go.GetComponent<Button>();
         if (button != null && !button.interactable) line += " (locked)";
         Console.WriteLine(line);

@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform => Host.platform;
+        public static RuntimePlatform platform => Host.Platform;
         public static string persistentDataPath => Host.PersistentDataPath;
         public static string unityVersion => "2019.4.40f1 (stand-in)";
         public static string version => "1.0";

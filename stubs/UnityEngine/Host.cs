@@ -29,7 +29,6 @@ namespace UnityEngine
         static DateTime lastFrame = DateTime.UtcNow;
 
         internal static int activeScene = -1;
-        internal static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         internal static string persistentDataPath;
 
         /// <summary>Every line Debug.Log and its siblings wrote since the last Reset.</summary>
@@ -61,7 +60,8 @@ namespace UnityEngine
             layers[8] = "Camera1"; layers[9] = "Camera2";
         }
 
-        public static RuntimePlatform Platform { get => platform; set => platform = value; }
+        /// <summary>The platform the player runs as; a test may choose Android or IPhonePlayer.</summary>
+        public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string PersistentDataPath
         {
             get { Directory.CreateDirectory(persistentDataPath); return persistentDataPath; }
@@ -311,7 +311,7 @@ namespace UnityEngine
             Input.Reset();
             Random.rng = new System.Random(0);
             ResetLayers();
-            platform = RuntimePlatform.LinuxPlayer;
+            Platform = RuntimePlatform.LinuxPlayer;
             PersistentDataPath = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
             Screen.SetResolution(1280, 720, true);
             AudioListener.volume = 1;
