@@ -27,7 +27,18 @@ namespace AudienceNetwork
             if (string.IsNullOrEmpty(PlacementId)) didFail?.Invoke("Invalid placement id");
             else { loaded = true; didLoad?.Invoke(); }
         });
+        public void Register(GameObject gameObject) => registeredTo = gameObject;
         public void Dispose() { disposed = true; loaded = false; }
+
+        /// <summary>Shows a loaded full-screen ad: its impression, then its close.</summary>
+        protected bool Present(Action impression, Action close)
+        {
+            if (!loaded) return false;
+            loaded = false;
+            impression?.Invoke();
+            close?.Invoke();
+            return true;
+        }
     }
 
     public class AdView : FacebookAd
@@ -37,7 +48,6 @@ namespace AudienceNetwork
         public event Action AdViewDidLoad, AdViewWillLogImpression, AdViewDidClick;
         public event Action<string> AdViewDidFailWithError;
         public AdView(string placementId, AdSize size) : base(placementId) { Size = size; }
-        public void Register(GameObject gameObject) => registeredTo = gameObject;
         public void LoadAd() => Load(() => AdViewDidLoad?.Invoke(), e => AdViewDidFailWithError?.Invoke(e));
         public bool Show(AdPosition position)
         {
@@ -53,16 +63,8 @@ namespace AudienceNetwork
         public event Action InterstitialAdDidLoad, InterstitialAdWillLogImpression, InterstitialAdDidClick, InterstitialAdDidClose;
         public event Action<string> InterstitialAdDidFailWithError;
         public InterstitialAd(string placementId) : base(placementId) { }
-        public void Register(GameObject gameObject) => registeredTo = gameObject;
         public void LoadAd() => Load(() => InterstitialAdDidLoad?.Invoke(), e => InterstitialAdDidFailWithError?.Invoke(e));
-        public bool Show()
-        {
-            if (!loaded) return false;
-            loaded = false;
-            InterstitialAdWillLogImpression?.Invoke();
-            InterstitialAdDidClose?.Invoke();
-            return true;
-        }
+        public bool Show() => Present(InterstitialAdWillLogImpression, InterstitialAdDidClose);
     }
 
     public class RewardedVideoAd : FacebookAd
@@ -70,16 +72,8 @@ namespace AudienceNetwork
         public event Action RewardedVideoAdDidLoad, RewardedVideoAdWillLogImpression, RewardedVideoAdDidClick, RewardedVideoAdDidClose;
         public event Action<string> RewardedVideoAdDidFailWithError;
         public RewardedVideoAd(string placementId) : base(placementId) { }
-        public void Register(GameObject gameObject) => registeredTo = gameObject;
         public void LoadAd() => Load(() => RewardedVideoAdDidLoad?.Invoke(), e => RewardedVideoAdDidFailWithError?.Invoke(e));
-        public bool Show()
-        {
-            if (!loaded) return false;
-            loaded = false;
-            RewardedVideoAdWillLogImpression?.Invoke();
-            RewardedVideoAdDidClose?.Invoke();
-            return true;
-        }
+        public bool Show() => Present(RewardedVideoAdWillLogImpression, RewardedVideoAdDidClose);
     }
 
     public class NativeAd : FacebookAd

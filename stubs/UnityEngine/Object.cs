@@ -149,23 +149,18 @@ namespace UnityEngine
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
-                received |= Messages.Send(b, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
+        public void SendMessage(string methodName, object value, SendMessageOptions options) =>
+            Deliver(GetComponents<MonoBehaviour>(), "SendMessage", methodName, value, options);
         public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) =>
+            Deliver(GetComponentsInChildren<MonoBehaviour>(), "BroadcastMessage", methodName, value, options);
+
+        static void Deliver(MonoBehaviour[] receivers, string call, string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
-            foreach (MonoBehaviour b in GetComponentsInChildren<MonoBehaviour>())
-                received |= Messages.Send(b, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+            foreach (MonoBehaviour b in receivers) received |= Messages.Send(b, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError(call + " " + methodName + " has no receiver!");
         }
 
         public static GameObject Find(string name)
