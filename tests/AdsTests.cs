@@ -9,11 +9,9 @@ public class AdsTests : GameTest
 {
     static void FinishLevel2(int hairsCut)
     {
-        OpenLevel(2);
-        Click("Canvas/GamePlay/TaskStyle");
-        foreach (GameObject hair in Manager.manager.levelManager.accuracyChecker.RemovingHairs.Take(hairsCut)) hair.SetActive(false);
-        Manager.manager.Submit();
-        Host.Run(8);
+        StartLevel(2);
+        CutHair(hairsCut);
+        FinishLevel();
     }
 
     static int Count(string log) => Host.Logs.Count(l => l == log);

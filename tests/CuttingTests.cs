@@ -63,7 +63,7 @@ public class CuttingTests : GameTest
             Host.Run(1.1f);
             return Accuracy.Accuracy;
         }
-        foreach (GameObject hair in Accuracy.RemovingHairs.Take(9)) hair.SetActive(false);
+        CutHair(9);
         Assert.Equal(72f, Count(), 3);
 
         Accuracy.StylingHaris[0].GetComponent<MeshRenderer>().enabled = false;

@@ -49,12 +49,31 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
-    /// <summary>A level past its task card (levels after the first) and its opening cutscene.</summary>
-    protected static void PlayLevel(int level)
+    /// <summary>A level past its task card, which levels after the first open on, paused until tapped.</summary>
+    protected static void StartLevel(int level)
     {
         OpenLevel(level);
         if (level != 1) Click("Canvas/GamePlay/TaskStyle");
+    }
+
+    /// <summary>A started level past its opening cutscene too.</summary>
+    protected static void PlayLevel(int level)
+    {
+        StartLevel(level);
         Host.Run(2);
+    }
+
+    /// <summary>Hides the level's first hairs to remove, as cutting them does.</summary>
+    protected static void CutHair(int count)
+    {
+        foreach (GameObject hair in Manager.manager.levelManager.accuracyChecker.RemovingHairs.GetRange(0, count)) hair.SetActive(false);
+    }
+
+    /// <summary>Submits the level and waits until its level-end panel is filled in.</summary>
+    protected static void FinishLevel()
+    {
+        Manager.manager.Submit();
+        Host.Run(8);
     }
 
     /// <summary>Picks the cape, then puts it on the customer, with the crosshair's Pick button.</summary>

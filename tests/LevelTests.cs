@@ -8,24 +8,6 @@ public class LevelTests : GameTest
 {
     static LevelManager Level => Manager.manager.levelManager;
 
-    /// <summary>Levels after the first open on the task card, which pauses until tapped.</summary>
-    static void StartLevel(int level)
-    {
-        OpenLevel(level);
-        Click("Canvas/GamePlay/TaskStyle");
-    }
-
-    static void CutHair(int count)
-    {
-        for (int i = 0; i < count; i++) Level.accuracyChecker.RemovingHairs[i].SetActive(false);
-    }
-
-    static void Finish()
-    {
-        Manager.manager.Submit();
-        Host.Run(8);
-    }
-
     [Fact]
     public void A_level_starts_from_Global_Level_with_timer_hint_task_card_and_cutscene()
     {
@@ -72,7 +54,7 @@ public class LevelTests : GameTest
     {
         StartLevel(2);
         CutHair(15);
-        Finish();
+        FinishLevel();
 
         Assert.True(Manager.manager.LevelEndPanel.activeSelf);
         Assert.Equal("100%", Manager.manager.AccuracyTxt.text);
@@ -92,7 +74,7 @@ public class LevelTests : GameTest
         StartLevel(2);
         Level.OptimalTime = Level.TimeOfLevel - 60;
         CutHair(15);
-        Finish();
+        FinishLevel();
         // 125 + 125 / (60 / 30) = 187.5, shown rounded.
         Assert.Equal("188", Manager.manager.CoinCount.text);
         Assert.Equal(187, PlayerPrefs.GetInt("Coin"));
@@ -104,7 +86,7 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt("CompletedLevels", 5);
         StartLevel(2);
         CutHair(15);
-        Finish();
+        FinishLevel();
         Assert.Equal(5, PlayerPrefs.GetInt("CompletedLevels"));
     }
 
@@ -113,7 +95,7 @@ public class LevelTests : GameTest
     {
         StartLevel(2);
         CutHair(3);
-        Finish();
+        FinishLevel();
 
         Assert.True(Manager.manager.LevelFailHeading.gameObject.activeSelf);
         Assert.Equal("0", Manager.manager.CoinCount.text);
@@ -135,7 +117,7 @@ public class LevelTests : GameTest
 
         CutHair(15);
         Click("Canvas/PausePanel/Resume");
-        Finish();
+        FinishLevel();
         Click("Canvas/LevelEndPanel/Panel/Btn/NextLevel");
         Assert.Equal(4, Global.Level);
         Assert.Equal(4, Manager.manager.LevelNum);
@@ -147,7 +129,7 @@ public class LevelTests : GameTest
     {
         StartLevel(2);
         CutHair(3);
-        Finish();
+        FinishLevel();
         string shot = Path.Combine(Application.persistentDataPath, "Level.png");
         Assert.True(File.Exists(shot));
         Click("Canvas/LevelEndPanel/Panel/Btn/Restart");
@@ -157,7 +139,7 @@ public class LevelTests : GameTest
 
         Click("Canvas/GamePlay/TaskStyle");
         CutHair(3);
-        Finish();
+        FinishLevel();
         Click("Canvas/LevelEndPanel/Panel/Btn/SkipLevel");
         Assert.Equal(2, PlayerPrefs.GetInt("CompletedLevels"));
         Host.Run(1.1f);

@@ -57,11 +57,9 @@ public class PanelTests : GameTest
     [Fact]
     public void Off_mobile_the_level_end_booster_and_double_coins_are_granted_at_once()
     {
-        OpenLevel(2);
-        Click("Canvas/GamePlay/TaskStyle");
-        foreach (GameObject hair in Manager.manager.levelManager.accuracyChecker.RemovingHairs) hair.SetActive(false);
-        Manager.manager.Submit();
-        Host.Run(8);
+        StartLevel(2);
+        CutHair(15);
+        FinishLevel();
 
         Click("Canvas/LevelEndPanel/Panel/GetDoubleAbility");
         Assert.True(Global.hasDoubleAbilityReward);

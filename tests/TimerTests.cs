@@ -3,16 +3,10 @@ using Xunit;
 
 public class TimerTests : GameTest
 {
-    static void StartLevel2()
-    {
-        OpenLevel(2);
-        Click("Canvas/GamePlay/TaskStyle");
-    }
-
     [Fact]
     public void Time_up_with_low_accuracy_fails_with_a_revive_that_resumes_the_countdown()
     {
-        StartLevel2();
+        StartLevel(2);
         Host.Run(30);
         Assert.Equal("00 : 40", TextAt("Canvas/GamePlay/Timer"));
         Host.Run(46);
@@ -33,8 +27,8 @@ public class TimerTests : GameTest
     [Fact]
     public void Time_up_with_good_accuracy_completes_the_level()
     {
-        StartLevel2();
-        foreach (GameObject hair in Manager.manager.levelManager.accuracyChecker.RemovingHairs) hair.SetActive(false);
+        StartLevel(2);
+        CutHair(15);
         Host.Run(76);
 
         Assert.True(Global.timeUp);
@@ -55,7 +49,7 @@ public class TimerTests : GameTest
     [Fact]
     public void The_countdown_stops_once_the_level_is_submitted()
     {
-        StartLevel2();
+        StartLevel(2);
         Host.Run(5);
         Manager.manager.Submit();
         Host.Run(5);
