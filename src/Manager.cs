@@ -774,14 +774,14 @@ public class Manager : MonoBehaviour
         StartCoroutine(TweekAccuracyBar(accuracy));
         yield return StartCoroutine(TweekTimeTaken(timeTaken));
 
-        coinCount = timeOfLevel - optimalTime;
+        coinCount = timeTaken - optimalTime;
         if (coinCount< 0) 
         {
             coinCount = 250;
         }
         else
         {
-            // Coins come from the difference between timeOfLevel and optimalTime. A negative
+            // Coins come from the difference between timeTaken and optimalTime. A negative
             // difference pays a flat 250. Otherwise the pay is 125 + 125 / (difference / 30), so a
             // difference of 60 gives 187.5 and 150 gives 150. The pay falls toward 125 as the
             // difference grows, and a difference under 30 pays more than 250.

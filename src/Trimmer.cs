@@ -44,6 +44,7 @@ public class Trimmer : Instrument
             }
         while (mainTouch.phase != TouchPhase.Ended)         //taking input from user touch touching instrument
         {
+            Global.cut = true;      //as the scissor does, a held stroke is a cut, so the release checks accuracy
 
             //this is conrtolling loop over instrument particle energy, if it vanish the blood no long comes out
             if (currentInsCutDelay > 0f)                        //if it is above 0, contineously reduce it
@@ -97,6 +98,7 @@ public class Trimmer : Instrument
 
         //after finger is up. instument is stopped
         ResetDelays();              
+        if(Global.cut) Manager.manager.CheckAccuracy();
         source.Stop();             //sound stop
         TriggeringCollidersState(false);         
         Using = false;

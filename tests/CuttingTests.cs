@@ -40,16 +40,21 @@ public class CuttingTests : GameTest
     }
 
     [Fact]
-    public void Accuracy_of_half_or_more_shows_the_done_button()
+    public void Accuracy_of_half_or_more_after_a_scissor_or_trimmer_stroke_shows_the_done_button()
     {
-        Instrument scissor = BarberMode("Scissor");
-        TouchAt(scissor.transform.position);
-        foreach (GameObject hair in Accuracy.RemovingHairs.Where((h, i) => i % 5 < 2)) TouchAt(hair.transform.position);
-        Release();
-        Host.Run(3);
-        // 6 of 15 removed (28) plus all 5 styling hairs (30).
-        Assert.Equal(58f, Accuracy.Accuracy, 3);
-        Assert.True(At("Canvas/GamePlay/Done"));
+        foreach (string tool in new[] { "Scissor", "Trimmer" })
+        {
+            Host.Reset();
+            ResetStatics(typeof(Global));
+            Instrument instrument = BarberMode(tool);
+            TouchAt(instrument.transform.position);
+            foreach (GameObject hair in Accuracy.RemovingHairs.Where((h, i) => i % 5 < 2)) TouchAt(hair.transform.position);
+            Release();
+            Host.Run(3);
+            // 6 of 15 removed (28) plus all 5 styling hairs (30).
+            Assert.Equal(58f, Accuracy.Accuracy, 3);
+            Assert.True(At("Canvas/GamePlay/Done"), tool);
+        }
     }
 
     [Fact]

@@ -71,13 +71,21 @@ public class LevelTests : GameTest
     [Fact]
     public void Coins_are_a_flat_250_under_the_optimal_time_else_fall_with_the_difference()
     {
-        StartLevel(2);
-        Level.OptimalTime = Level.TimeOfLevel - 60;
-        CutHair(15);
-        FinishLevel();
-        // 125 + 125 / (60 / 30) = 187.5, shown rounded.
-        Assert.Equal("188", Manager.manager.CoinCount.text);
-        Assert.Equal(187, PlayerPrefs.GetInt("Coin"));
+        foreach (float inMenu in new[] { 2f, 90f })
+        {
+            Host.Reset();
+            ResetStatics(typeof(Global));
+            OpenMenu();
+            Host.Run(inMenu);
+            StartLevel(2);
+            Level.OptimalTime = 10;
+            Host.Run(60);
+            CutHair(15);
+            FinishLevel();
+            // The level takes 62.5 s with its ending: 125 + 125 / ((62.5 - 10) / 30) = 196.4, shown rounded.
+            Assert.Equal("196", Manager.manager.CoinCount.text);
+            Assert.Equal(196, PlayerPrefs.GetInt("Coin"));
+        }
     }
 
     [Fact]
