@@ -277,25 +277,18 @@ public static partial class Scenes
         ChefController chef = rig.chef = chefObject.Add<ChefController>();
         chef.rightHandRange = chef.leftHandRange = 1.5f;
         chef.rightHandBentRange = chef.leftHandBentRange = 0.3f;
-        chef.InhandObjects = new[] { Hand("RightHand", chef, 0.2f, out chef.RightHandBone) };
-        chef.leftInhandObjects = new[] { Hand("LeftHand", chef, -0.2f, out chef.LeftHandBone) };
+        chef.InhandObjects = new[] { Hand("RightHand", chef, AvatarIKGoal.RightHand, 0.4f, out chef.RightHandBone) };
+        chef.leftInhandObjects = new[] { Hand("LeftHand", chef, AvatarIKGoal.LeftHand, -0.4f, out chef.LeftHandBone) };
 
         // The first-person controls: crosshairs and their buttons, joystick and touchpad.
         GameObject panel = Obj("FPSPanel", rig.canvas, false);
         rig.fpsPanel = panel.transform;
         manager.FPSCotrollerPanel = panel;
-        Text aim = Label("AimText", panel.transform);
-        GameObject burner = Btn("Burner", panel.transform, false).gameObject;
-        GameObject fridge = Btn("Fridge", panel.transform, false).gameObject;
-        GameObject lockButton = Btn("Lock", panel.transform, false).gameObject;
         BuyPanel buy = Buying(rig.canvas);
-        rig.rightAim = Aim("RightCrossHair", false, chef, fpsCamera, aim, burner, fridge, lockButton, buy, panel.transform);
-        CrossHair leftAim = Aim("LeftCrossHair", true, chef, fpsCamera, aim, burner, fridge, lockButton, buy, panel.transform);
+        rig.rightAim = Aim("RightCrossHair", "", chef, fpsCamera, buy, panel.transform);
+        CrossHair leftAim = Aim("LeftCrossHair", "Left", chef, fpsCamera, buy, panel.transform);
         rig.rightAim.PickBtn = Btn("Pick", panel.transform, false, rig.rightAim.PickBtnCall);
         leftAim.PickBtn = Btn("LeftPick", panel.transform, false, leftAim.LeftPickBtnCall);
-        burner.GetComponent<Button>().onClick.AddListener(rig.rightAim.BrnrBtnCall);
-        fridge.GetComponent<Button>().onClick.AddListener(rig.rightAim.FridgeBtnCall);
-        lockButton.GetComponent<Button>().onClick.AddListener(rig.rightAim.LockedItemInteraction);
         Picture("Joystick", panel.transform);
         Picture("TouchPad", panel.transform);
         Picture("TapIcon", panel.transform, false);
@@ -314,25 +307,45 @@ public static partial class Scenes
         rig.converter.Particles = Obj("ConversionParticles", null, false);
     }
 
-    static Transform Hand(string name, ChefController chef, float side, out Transform bone)
+    /// <summary>A hand at rest beside the aim line, so that only the hand that reaches meets what it reaches for.</summary>
+    static Transform Hand(string name, ChefController chef, AvatarIKGoal goal, float side, out Transform bone)
     {
         GameObject hand = Obj(name, chef.transform);
         hand.transform.localPosition = new Vector3(side, 0.6f, 0.3f);
         hand.tag = "PickingHand";
         hand.layer = LayerMask.NameToLayer("Camera2");
         Box(hand, Vector3.one * 0.4f, true);
+        IKHand ik = hand.Add<IKHand>();
+        ik.anim = chef.GetComponent<Animator>();
+        ik.goal = goal;
         bone = hand.transform;
         GameObject hold = Obj("Hold", hand.transform);
-        hold.transform.localPosition = new Vector3(side / 2, 0, 0.1f);
+        hold.transform.localPosition = new Vector3(side / 4, 0, 0.1f);
         return hold.transform;
     }
 
-    static CrossHair Aim(string name, bool left, ChefController chef, Camera camera, Text aim, GameObject burner,
-        GameObject fridge, GameObject lockButton, BuyPanel buy, Transform panel)
+    /// <summary>
+    /// The avatar's hand bone, which Unity's IK carries toward its goal by the goal's weight; the
+    /// engine stand-in's Animator only keeps the goal, so the hand does it here.
+    /// </summary>
+    class IKHand : MonoBehaviour
+    {
+        public Animator anim;
+        public AvatarIKGoal goal;
+        Vector3 rest;
+
+        void Start() => rest = transform.localPosition;
+
+        void LateUpdate() => transform.position =
+            Vector3.Lerp(transform.parent.TransformPoint(rest), anim.GetIKPosition(goal), anim.GetIKPositionWeight(goal));
+    }
+
+    /// <summary>A crosshair with its own aim text and Burner, Fridge and Lock buttons, named with its side's prefix.</summary>
+    static CrossHair Aim(string name, string side, ChefController chef, Camera camera, BuyPanel buy, Transform panel)
     {
         GameObject go = Picture(name, panel).gameObject;
         CrossHair cross = go.Add<CrossHair>();
-        cross.leftCrosshair = left;
+        cross.leftCrosshair = side == "Left";
         // Held tools and the hands are on Camera2, so the line looks past them.
         cross.HittingMask = ~(1 << LayerMask.NameToLayer("Camera2"));
         cross.controller = chef;
@@ -342,11 +355,11 @@ public static partial class Scenes
         cross.DropableClr = new Color(0, 0, 1);
         cross.PickSpr = Art("Pick");
         cross.DropSpr = Art("Drop");
-        cross.BrnrBtn = burner;
-        cross.FridgeBtn = fridge;
-        cross.LockBtn = lockButton;
+        cross.curAimmingObj = Label(side + "AimText", panel);
+        cross.BrnrBtn = Btn(side + "Burner", panel, false, cross.BrnrBtnCall).gameObject;
+        cross.FridgeBtn = Btn(side + "Fridge", panel, false, cross.FridgeBtnCall).gameObject;
+        cross.LockBtn = Btn(side + "Lock", panel, false, cross.LockedItemInteraction).gameObject;
         cross.mainCam = camera;
-        cross.curAimmingObj = aim;
         cross.buyPanel = buy;
         return cross;
     }
@@ -439,7 +452,7 @@ public static partial class Scenes
         levelManager.CutSceneObjectsToBeOff = new[] { levelManager.cutSceneExtraCamera };
 
         // The apron point in front of the customer; once the apron is on, the tools can be picked.
-        GameObject point = At("ApronPoint", level.transform, PlayerAt + new Vector3(0.3f, 1.5f, 0.4f), false);
+        GameObject point = At("ApronPoint", level.transform, PlayerAt + new Vector3(0, 1.8f, 0.9f), false);
         Box(point, Vector3.one * 0.3f, true);
         Mesh(Obj("Marker", point.transform), "ApronMarker");
         AdjustingPoint adjusting = point.Add<AdjustingPoint>();

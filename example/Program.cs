@@ -117,6 +117,7 @@ public static class Program
         Text text = go.GetComponent<Text>();
         if (text != null && text.text.Length > 0) line += " \"" + text.text + "\"";
         Image image = go.GetComponent<Image>();
+        if (image != null && image.color != Color.white) line += " " + image.color;
         if (image != null && image.type == Image.Type.Filled) line += " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
         if (go.GetComponent<Camera>() != null) line += " at " + t.position + " turned " + t.eulerAngles;
         Button button = go.GetComponent<Button>();

@@ -18,13 +18,13 @@ public static partial class Scenes
 
     // ---- shared by the scenes ------------------------------------------------------------------
 
-    static void FadeObject()
+    /// <summary>The fade's image: black where the scene opens black (the main menu, whose Start fades it out), else clear.</summary>
+    static void FadeObject(bool black = false)
     {
         Fade fade = Obj("Fade").Add<Fade>();
         fade.effect1 = Art("FadeEffect");
-        // The scene opens black; Fade.FadeOut clears this image.
         fade.fImg = Picture("FadeImage", fade.transform);
-        fade.fImg.color = new Color(0, 0, 0, 1);
+        fade.fImg.color = new Color(0, 0, 0, black ? 1 : 0);
     }
 
     /// <summary>The ad and analytics objects; they keep themselves across scenes.</summary>
@@ -66,7 +66,7 @@ public static partial class Scenes
     static void MainMenu()
     {
         Obj("Global").Add<Global>();
-        FadeObject();
+        FadeObject(true);
         AdObjects();
         Transform canvas = NewCanvas();
         AndroidBridge(canvas);

@@ -64,6 +64,7 @@ public class HandsTests : GameTest
         Host.Run(4);
         Assert.True(Chef.leftHandOccupied);
         Assert.Equal("Cape", Chef.leftCurPicked.name);
+        Assert.Same(Chef.LeftHandBone, Chef.leftCurPicked.transform.parent);
         Assert.False(Chef.rightHandOccupied);
     }
 
