@@ -19,6 +19,8 @@ public static class Program
     public static void Main(string[] args)
     {
         Host.PersistentDataPath = Path.GetFullPath(args.Length > 0 ? args[0] : "save");
+        // The player's working folder, where a desktop player writes its screenshots.
+        Directory.SetCurrentDirectory(Host.PersistentDataPath);
         if (args.Length > 1) Host.Platform = Enum.Parse<RuntimePlatform>(args[1], true);
         Host.Echo = false;
         Scenes.Register();

@@ -45,7 +45,11 @@ public class AdapterTests : GameTest
     [Fact]
     public void Interstitial_adapters_load_show_and_report_to_the_core()
     {
-        Assert.True(RequestAndShow(Adapter<CAAdmobInterstitial>(AdNetworkName.ADMOBINTERSTITIAL)));
+        var admob = Adapter<CAAdmobInterstitial>(AdNetworkName.ADMOBINTERSTITIAL);
+        // A second request in the same frame destroys the first ad, whose load never reports.
+        admob.requestAd();
+        Assert.True(RequestAndShow(admob));
+        Assert.Single(Reports, r => r == "onAdLoadSuccess ADMOBINTERSTITIAL INTERSTITIAL");
         Assert.True(RequestAndShow(Adapter<CAFacebookInterstitial>(AdNetworkName.FACEBOOKINTERSTITIAL)));
         Assert.True(RequestAndShow(Adapter<CAAdColonyInterstitial>(AdNetworkName.ADCOLONY, "zone-i", "zone-r")));
         foreach (string network in new[] { "ADMOBINTERSTITIAL", "FACEBOOKINTERSTITIAL", "ADCOLONY" })

@@ -28,7 +28,6 @@ public class AdsTests : GameTest
         Assert.True(Global.hasDoubleAbilityReward);
         Assert.Equal(1, Count("GameAnalytics design event: RV:LevelCompleteBooster:Shown"));
         Assert.Equal(1, Count("GameAnalytics design event: RV:LevelCompleteBooster:Completed"));
-        Assert.True(ConsoliAds.Instance.IsRewardedVideoAvailable(6));
 
         Global.hasDoubleAbilityReward = false;
         ConsoliAds.Instance.onRewardedVideoAdCompleted(AdNetworkName.ADMOBREWARDEDVIDEO);
@@ -76,14 +75,13 @@ public class AdsTests : GameTest
         Host.Platform = RuntimePlatform.Android;
         OpenMenu();
         AdsManager first = AdsManager.Instance;
-        ConsoliAds.Instance.ShowRewardedVideo(6);
-        Assert.False(ConsoliAds.Instance.IsRewardedVideoAvailable(6));
+        ConsoliAds.Instance.reports.Clear();
         Click("Canvas/Play");
         Host.Run(1);
 
         Assert.Same(first, AdsManager.Instance);
         Assert.Single(Object.FindObjectsOfType<AdsManager>());
-        Assert.True(ConsoliAds.Instance.IsRewardedVideoAvailable(6));
+        Assert.Contains("LoadRewarded 6", ConsoliAds.Instance.reports);
     }
 
     [Fact]
@@ -121,26 +119,13 @@ public class AdsTests : GameTest
         analytics.OnAdShown.AddListener(() => shown++);
         analytics.OnAdCompleted.AddListener(() => completed++);
         RewardManager rewards = null;
-        Host.Build(() =>
-        {
-            rewards = Add<RewardManager>("RewardManager");
-            rewards.adNotAvailablePanel = new GameObject("AdNotAvailable");
-            rewards.adNotAvailablePanelForLevelFailed = new GameObject("AdNotAvailableForLevelFailed");
-            rewards.adNotAvailablePanelForLevelFailed.SetActive(false);
-        });
+        Host.Build(() => rewards = Add<RewardManager>("RewardManager"));
         AdsManager.Instance.rewardManager = rewards;
 
         rewards.ShowRewardedVideoToGiveReward((int)Invector.RewardType.LevelTimeUp);
         Assert.Equal(1, shown);
         Host.Step();
         Assert.Equal(1, completed);
-        Assert.True(ConsoliAds.Instance.IsRewardedVideoAvailable(6));
-
-        ConsoliAds.Instance.ShowRewardedVideo(6);
-        rewards.ShowRewardedVideoToGiveReward((int)Invector.RewardType.LevelTimeUp);
-        Assert.True(rewards.adNotAvailablePanelForLevelFailed.activeSelf);
-        rewards.DisableAdNotAvaiablePanel();
-        Assert.False(rewards.adNotAvailablePanelForLevelFailed.activeSelf);
     }
 
     [Fact]

@@ -62,6 +62,7 @@ public class DebugToolTests : GameTest
     [Fact]
     public void A_runtime_music_button_toggles_the_volume_and_its_image()
     {
+        Host.Platform = RuntimePlatform.Android;
         gm helpers = new gm(Add<DebugKeys>("Host"));
         Transform canvas = new GameObject("Canvas").transform;
         helpers.gm_create_Button_music("Music", canvas, Vector3.zero, Png("on.png", 64, 32), Png("off.png", 16, 16));
@@ -122,6 +123,7 @@ public class DebugToolTests : GameTest
     [Fact]
     public void A_click_captures_the_screen_and_shows_it()
     {
+        Host.Platform = RuntimePlatform.Android;
         TakeScreen screen = null;
         Host.Build(() =>
         {
@@ -131,7 +133,9 @@ public class DebugToolTests : GameTest
         Host.MouseButton(0, true);
         Host.Step();
         Host.MouseButton(0, false);
+        Screen.SetResolution(640, 480, false);
         Host.Step(11);
+        // The texture takes the size of the capture, made before the screen changed.
         Assert.Equal((1280, 720), (screen.img.sprite.texture.width, screen.img.sprite.texture.height));
     }
 

@@ -52,6 +52,7 @@ public class LevelTests : GameTest
     [Fact]
     public void Completing_a_level_shows_its_results_and_saves_progress_coins_and_screenshot()
     {
+        Host.Platform = RuntimePlatform.Android;
         StartLevel(2);
         CutHair(15);
         FinishLevel();
@@ -135,6 +136,7 @@ public class LevelTests : GameTest
     [Fact]
     public void Level_end_buttons_restart_skip_or_leave()
     {
+        Host.Platform = RuntimePlatform.Android;
         StartLevel(2);
         CutHair(3);
         FinishLevel();

@@ -44,7 +44,6 @@ public class PanelTests : GameTest
         Click("Canvas/GamePlay/Shop");
         Assert.True(At("Canvas/ShopPanel"));
 
-        ConsoliAds.Instance.LoadRewarded(0);
         Click("Canvas/ShopPanel/WatchVideo");
         Host.Step();
         Assert.Equal(250, PlayerPrefs.GetInt("Coin"));

@@ -66,7 +66,7 @@ public class RtbTests : GameTest, IDisposable
             // The answer is gzipped without the 8 header bytes the client puts back, then Base64.
             var packed = new MemoryStream();
             using (var z = new GZipStream(packed, CompressionLevel.Fastest, true)) z.Write(Encoding.UTF8.GetBytes(answer));
-            byte[] bytes = Encoding.ASCII.GetBytes(Convert.ToBase64String(packed.ToArray().Skip(8).ToArray()));
+            byte[] bytes = Encoding.ASCII.GetBytes(mode == "garbled" ? "not gzip" : Convert.ToBase64String(packed.ToArray().Skip(8).ToArray()));
             context.Response.AddHeader("Content-Encoding", "gzip");
             try { await context.Response.OutputStream.WriteAsync(bytes); context.Response.Close(); }
             catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) { }
@@ -105,5 +105,12 @@ public class RtbTests : GameTest, IDisposable
         mode = "slow";
         Assert.Equal("onGetRTBFail REWARDED 0", Fetch(AdFormat.REWARDED));
         Assert.Equal(3, requests);
+    }
+
+    [Fact]
+    public void An_answer_marked_gzip_that_does_not_unzip_fails_the_bid()
+    {
+        mode = "garbled";
+        Assert.Equal("onGetRTBFail INTERSTITIAL 0", Fetch(AdFormat.INTERSTITIAL));
     }
 }

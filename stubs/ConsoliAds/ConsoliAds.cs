@@ -1,6 +1,8 @@
 // Stand-in for the ConsoliAds mediation core (plugin scripts, compiled with the game's scripts as in
 // Unity): an ad service, not rebuilt. It loads, shows and answers availability for the game's calls,
-// raises its events (initialize raises the init event; a shown rewarded video counts as watched and
+// raises its events (initialize raises the init event; as on a device, where the service fills its
+// placements itself, a rewarded video is ready for every placement when the player runs as Android
+// or iOS and for none elsewhere, where the SDK does not run; a shown one counts as watched and
 // raises the completed event on a later frame, since the scripts subscribe after showing), and
 // records what the network adapters report to it. Called members only.
 using System;
@@ -25,7 +27,6 @@ public class ConsoliAds : MonoBehaviour
 
     /// <summary>Everything the game and the adapters told the core, one line each.</summary>
     public readonly List<string> reports = new List<string>();
-    public readonly HashSet<int> loadedRewarded = new HashSet<int>();
     public int shownBanner = -1;
     public CAScene lastRTBScene;
     readonly Dictionary<int, (GameObject target, string image1, string image2)> nativeAds = new Dictionary<int, (GameObject, string, string)>();
@@ -61,17 +62,13 @@ public class ConsoliAds : MonoBehaviour
         onConsoliAdsInitializationSuccess?.Invoke();
     }
 
-    public void LoadRewarded(int index)
-    {
-        Report("LoadRewarded " + index);
-        loadedRewarded.Add(index);
-    }
-    public bool IsRewardedVideoAvailable(int index) => loadedRewarded.Contains(index);
+    public void LoadRewarded(int index) => Report("LoadRewarded " + index);
+    public bool IsRewardedVideoAvailable(int index) =>
+        Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
     public void ShowRewardedVideo(int index)
     {
         Report("ShowRewardedVideo " + index);
-        if (!loadedRewarded.Remove(index)) return;
-        StartCoroutine(CompleteRewarded());
+        if (IsRewardedVideoAvailable(index)) StartCoroutine(CompleteRewarded());
     }
     IEnumerator CompleteRewarded()
     {

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK (AdMob): an ad service, not rebuilt. A requested ad loads on
-// the next frame (an ad unit id that is empty fails to load); showing a loaded ad raises opening
+// the next frame (an ad unit id that is empty fails to load; a destroyed ad does neither); showing a loaded ad raises opening
 // then closed, with started and rewarded between them for rewarded video. Called members only.
 using System;
 using System.Collections.Generic;
@@ -59,7 +59,7 @@ namespace GoogleMobileAds.Api
     {
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        protected bool loaded;
+        protected bool loaded, destroyed;
         public string AdUnitId { get; protected set; }
 
         protected void Load(string adUnitId)
@@ -67,6 +67,7 @@ namespace GoogleMobileAds.Api
             AdUnitId = adUnitId;
             Host.Later(() =>
             {
+                if (destroyed) return;
                 if (string.IsNullOrEmpty(adUnitId)) OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Invalid ad unit id" });
                 else { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); }
             });
@@ -87,7 +88,7 @@ namespace GoogleMobileAds.Api
             Open();
             Close();
         }
-        public void Destroy() => loaded = false;
+        public void Destroy() { destroyed = true; loaded = false; }
     }
 
     public class BannerView : MobileAd
@@ -98,7 +99,7 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize size, AdPosition position) { AdUnitId = adUnitId; Size = size; Position = position; }
         public void LoadAd(AdRequest request) { Load(AdUnitId); Visible = true; }
         public void Show() => Visible = true;
-        public void Destroy() { Visible = false; loaded = false; }
+        public void Destroy() { Visible = false; destroyed = true; loaded = false; }
     }
 
     public class RewardBasedVideoAd : MobileAd

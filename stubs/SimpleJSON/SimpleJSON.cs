@@ -1,6 +1,6 @@
 // Stand-in for the SimpleJSON library: a tree of JSON nodes with lazy creation (reading a missing key
 // or index gives a placeholder that becomes a real object, array or value when written to). Parsing
-// and writing hand on to System.Text.Json.
+// (an empty text gives null) and writing hand on to System.Text.Json.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -30,8 +30,10 @@ namespace SimpleJSON
             return Encoding.UTF8.GetString(stream.ToArray());
         }
 
+        /// <summary>The tree of a JSON text; an empty text gives null.</summary>
         public static JSONNode Parse(string json)
         {
+            if (string.IsNullOrWhiteSpace(json)) return null;
             using JsonDocument doc = JsonDocument.Parse(json);
             return From(doc.RootElement);
         }

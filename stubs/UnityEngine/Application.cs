@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Application, SceneManager, Debug, PlayerPrefs and SystemInfo. Scenes are
 // Host's registered builders; a load happens at the start of the next frame. PlayerPrefs keeps typed
-// values and Save writes them to a file in persistentDataPath, read back at the first use.
+// values and Save writes them to a file in persistentDataPath, read back at the first use. SystemInfo
+// reads the machine, which is a handheld when the player runs as Android or iOS.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -57,7 +58,8 @@ namespace UnityEngine
                 return Environment.MachineName;
             }
         }
-        public static DeviceType deviceType => DeviceType.Desktop;
+        public static DeviceType deviceType =>
+            Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer ? DeviceType.Handheld : DeviceType.Desktop;
         public static string operatingSystem => RuntimeInformation.OSDescription;
     }
 

@@ -112,12 +112,16 @@ namespace UnityEngine
     public static class ScreenCapture
     {
         static readonly List<string> pending = new List<string>();
-        /// <summary>Written at the end of the frame, into persistentDataPath for a relative name.</summary>
+        /// <summary>
+        /// Written at the end of the frame; a relative name goes into persistentDataPath on Android
+        /// and iOS, and into the working folder elsewhere.
+        /// </summary>
         public static void CaptureScreenshot(string filename) => pending.Add(filename);
         internal static void WritePending()
         {
+            bool mobile = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
             foreach (string f in pending)
-                File.WriteAllBytes(Path.Combine(Application.persistentDataPath, f), Texture2D.BlankPng(Screen.width, Screen.height));
+                File.WriteAllBytes(mobile ? Path.Combine(Application.persistentDataPath, f) : f, Texture2D.BlankPng(Screen.width, Screen.height));
             pending.Clear();
         }
     }

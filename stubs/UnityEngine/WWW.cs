@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.WWW: a real HTTP request (HttpClient) for http(s) URLs, and a file read
-// for file:// and jar:file:// URLs. While a request is in flight Host paces frames to real time.
+// for file:// URLs, and for jar:file:// URLs on Android, the one player that reads them. While a request is in flight Host paces frames to real time.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +29,11 @@ namespace UnityEngine
             {
                 task = Request(postData, headers);
                 Host.pendingRequests.Add(task);
+            }
+            else if (url.StartsWith("jar:file://") && Application.platform != RuntimePlatform.Android)
+            {
+                failure = "Unsupported URL " + url;
+                task = Task.CompletedTask;
             }
             else
             {
