@@ -30,7 +30,7 @@ public static partial class Scenes
     /// <summary>The ad and analytics objects; they keep themselves across scenes.</summary>
     static void AdObjects()
     {
-        Obj("ConsoliAds").Add<ConsoliAds>().bundleIdentifier = "com.example.barbershop";
+        Obj("ConsoliAds").Add<ConsoliAds>();
         GameObject ads = Obj("AdsManager");
         ads.Add<AdsManager>().audioSource = ads.Add<AudioSource>();
         AdsAndRewardAnalyticsManager analytics = Obj("AdsAndRewardAnalyticsManager").Add<AdsAndRewardAnalyticsManager>();

@@ -5,7 +5,8 @@ using bradaTia;
 
 /// <summary>
 /// Bridge to the app's Java activity. CallAndroid sends a code: "100" and "101" are notices, and
-/// "200" asks Java to confirm (a rewarded video), running the callback when Java answers.
+/// "200" asks Java to confirm (a rewarded video, and InAppHandler.MyBuyProduct before every
+/// purchase), running the callback when Java answers.
 /// GetProDuct asks the store for a product; only a paid answer runs that product's action. Java
 /// answers through JavaMessage: "code" for a pending call, "productId:paid" for a purchase. Off
 /// Android there is no Java side: a callback runs at once, exit quits, and nothing can be bought.

@@ -6,9 +6,9 @@ using Xunit;
 public class CuttingTests : GameTest
 {
     /// <summary>A level with this tool in the right hand, switched to barber mode.</summary>
-    static Instrument BarberMode(string tool)
+    static Instrument BarberMode(string tool, int level = 2)
     {
-        PlayLevel(2);
+        PlayLevel(level);
         Find<ChefController>().curPicked = At("DefaultTools/" + tool).GetComponent<Pickable>();
         Any<ControllerConverter>().Shift();
         Host.Step();
@@ -44,8 +44,7 @@ public class CuttingTests : GameTest
     {
         foreach (string tool in new[] { "Scissor", "Trimmer" })
         {
-            Host.Reset();
-            ResetStatics(typeof(Global));
+            FreshStart();
             Instrument instrument = BarberMode(tool);
             TouchAt(instrument.transform.position);
             foreach (GameObject hair in Accuracy.RemovingHairs.Where((h, i) => i % 5 < 2)) TouchAt(hair.transform.position);
@@ -84,8 +83,7 @@ public class CuttingTests : GameTest
     {
         foreach (string tool in new[] { "Scissor", "Trimmer" })
         {
-            Host.Reset();
-            ResetStatics(typeof(Global));
+            FreshStart();
             Instrument instrument = BarberMode(tool);
             TouchAt(instrument.transform.position);
             Assert.True(Blade(instrument).enabled);
@@ -111,13 +109,8 @@ public class CuttingTests : GameTest
     [Fact]
     public void The_brush_foams_the_hair_and_enough_foam_makes_the_razor_pickable()
     {
-        PlayLevel(3);
-        Host.Run(1);
+        Instrument brush = BarberMode("Brush", 3);
         Assert.Equal("Untagged", At("DefaultTools/Razor").tag);
-        Find<ChefController>().curPicked = At("DefaultTools/Brush").GetComponent<Pickable>();
-        Any<ControllerConverter>().Shift();
-        Host.Step();
-        Instrument brush = Any<ControllerConverter>().curInstrument;
 
         // The middle row's first columns: each touch foams its column's three hairs.
         TouchAt(brush.transform.position);

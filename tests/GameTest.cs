@@ -12,7 +12,10 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-    protected GameTest()
+    protected GameTest() => FreshStart();
+
+    /// <summary>Starts the player over, for a test that plays a job twice.</summary>
+    protected static void FreshStart()
     {
         Host.Reset();
         Host.Echo = false;
@@ -86,7 +89,7 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>A finger on the screen over a world point of the main camera's view.</summary>
-    protected static void TouchAt(Vector3 world, bool begin = false)
+    protected static void TouchAt(Vector3 world)
     {
         Host.Touch(0, Camera.main.WorldToScreenPoint(world));
         Host.Step();

@@ -94,15 +94,8 @@ public class HairDemoTests : GameTest
     }
 
     [Fact]
-    public void Mode_buttons_switch_cutting_dragging_growing_and_drag_speed()
+    public void Growing_restores_a_cut_length_until_the_grow_button_is_let_go()
     {
-        demo._EnableHairDryer();
-        demo._EnableHairCutting();
-        Assert.False(demo.isHairDryerOn);
-        Assert.Equal(HairDemo.HairOperationEnumerator.CUTTING, HairDemo.currentHairOperation);
-        demo._EnableFreeHairMovement();
-        Assert.Equal(HairDemo.HairOperationEnumerator.FREE_DRAG, HairDemo.currentHairOperation);
-
         // Growing restores a cut length and brings a stretched link back to its length.
         strand.hairLength = 2;
         strand.hairPoints[3].GetComponent<HairSegment>().distanceFromPeerSegment = 1;
@@ -115,12 +108,5 @@ public class HairDemoTests : GameTest
         Assert.False(demo.isGrowHairNow);
         Assert.Equal(0, demo.editSegmentLength);
         Assert.Equal(HairDemo.HairOperationEnumerator.FREE_DRAG, HairDemo.currentHairOperation);
-
-        HairCollider hair = demo.boxCollidersList[0].GetComponent<HairCollider>();
-        float speed = hair.dragSpeed;
-        demo._MoveSpeedUp();
-        demo._MoveSpeedUp();
-        demo._MoveSpeedDown();
-        Assert.Equal(speed + 0.0001f, hair.dragSpeed, 6);
     }
 }

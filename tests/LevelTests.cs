@@ -74,8 +74,7 @@ public class LevelTests : GameTest
     {
         foreach (float inMenu in new[] { 2f, 90f })
         {
-            Host.Reset();
-            ResetStatics(typeof(Global));
+            FreshStart();
             OpenMenu();
             Host.Run(inMenu);
             StartLevel(2);

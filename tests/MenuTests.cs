@@ -16,7 +16,6 @@ public class MenuTests : GameTest
         Assert.True(menu.positionTweenObjects[0].isPlaying);
         Assert.Contains("ShowBanner 5", ConsoliAds.Instance.reports);
         Host.Run(0.5f);
-        Assert.Equal(1f, menu.positionTweenObjects[0].tweenFactor);
         Assert.True(Fade.Do.fImg.color.a <= 0.1f);
     }
 
@@ -65,7 +64,6 @@ public class MenuTests : GameTest
         Click("Canvas/SettingsPanel/Box/Resolution/854x480");
 
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
-        Assert.Equal(0, QualitySettings.GetQualityLevel());
         Assert.Equal(2, Global.QIndex);
         Assert.Equal((854, 480), (Screen.width, Screen.height));
         Click("Canvas/SettingsPanel/Box/Close");

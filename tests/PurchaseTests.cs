@@ -50,8 +50,7 @@ public class PurchaseTests : GameTest
         Assert.False(PlayerPrefs.HasKey("UnlockAll"));
         Assert.False(Global.hasPremium);
 
-        Host.Reset();
-        ResetStatics(typeof(Global));
+        FreshStart();
         OpenShop(RuntimePlatform.LinuxPlayer);
         Click("Canvas/ShopPanel/UnlockAll");
         Assert.Contains("No store off Android: product 302 was not bought.", Host.Logs);

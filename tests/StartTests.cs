@@ -7,9 +7,7 @@ public class StartTests : GameTest
     [Fact]
     public void Play_then_level_1_loads_the_gameplay_scene_at_level_1()
     {
-        Scenes.Register();
-        Host.LoadScene("MainMenu");
-        Host.Step();
+        OpenMenu();
 
         Click("Canvas/Play");
         Host.Run(1);

@@ -5,22 +5,22 @@ using UnityEngine;
 
 public static class AppLovin
 {
-    public static string sdkKey, ageRestricted, listener, hasUserConsent;
+    public static string sdkKey, hasUserConsent;
     public static bool initialized, interstitialReady, rewardedReady, bannerShown;
     public static Vector2 bannerPosition;
     public static int interstitialsShown, rewardedShown;
 
     static AppLovin() => Host.OnReset += () =>
     {
-        sdkKey = ageRestricted = listener = hasUserConsent = null;
+        sdkKey = hasUserConsent = null;
         initialized = interstitialReady = rewardedReady = bannerShown = false;
         interstitialsShown = rewardedShown = 0;
     };
 
     public static void SetSdkKey(string key) => sdkKey = key;
-    public static void SetIsAgeRestrictedUser(string value) => ageRestricted = value;
+    public static void SetIsAgeRestrictedUser(string value) { }
     public static void InitializeSdk() => initialized = true;
-    public static void SetUnityAdListener(string gameObjectName) => listener = gameObjectName;
+    public static void SetUnityAdListener(string gameObjectName) { }
     public static void SetHasUserConsent(string value) => hasUserConsent = value;
 
     public static void ShowAd(float x, float y) { bannerShown = true; bannerPosition = new Vector2(x, y); }

@@ -17,7 +17,6 @@ namespace AudienceNetwork
     public abstract class FacebookAd : IDisposable
     {
         public string PlacementId { get; }
-        public GameObject registeredTo;
         protected bool loaded, disposed;
         protected FacebookAd(string placementId) { PlacementId = placementId; }
 
@@ -27,7 +26,7 @@ namespace AudienceNetwork
             if (string.IsNullOrEmpty(PlacementId)) didFail?.Invoke("Invalid placement id");
             else { loaded = true; didLoad?.Invoke(); }
         });
-        public void Register(GameObject gameObject) => registeredTo = gameObject;
+        public void Register(GameObject gameObject) { }
         public void Dispose() { disposed = true; loaded = false; }
 
         /// <summary>Shows a loaded full-screen ad: its impression, then its close.</summary>
@@ -85,10 +84,9 @@ namespace AudienceNetwork
         public string Body { get; private set; }
         public string SponsoredTranslation { get; private set; }
         public string CallToAction { get; private set; }
-        public RectTransform[] interactionViews;
 
         public NativeAd(string placementId) : base(placementId) { }
-        public void RegisterGameObject(GameObject gameObject) => registeredTo = gameObject;
+        public void RegisterGameObject(GameObject gameObject) { }
         public void LoadAd() => Load(() =>
         {
             AdvertiserName = "Advertiser of " + PlacementId;
@@ -99,11 +97,8 @@ namespace AudienceNetwork
             NativeAdDidLoad?.Invoke();
         }, e => NativeAdDidFailWithError?.Invoke(e));
         /// <summary>The ad's views are on screen, which logs its impression.</summary>
-        public void RegisterGameObjectsForInteraction(RectTransform mediaView, RectTransform callToAction, RectTransform icon, Camera camera)
-        {
-            interactionViews = new[] { mediaView, callToAction, icon };
+        public void RegisterGameObjectsForInteraction(RectTransform mediaView, RectTransform callToAction, RectTransform icon, Camera camera) =>
             NativeAdWillLogImpression?.Invoke();
-        }
 
         public static implicit operator bool(NativeAd ad) => ad != null && !ad.disposed;
     }

@@ -27,9 +27,7 @@ public class ConsoliAds : MonoBehaviour
 
     /// <summary>Everything the game and the adapters told the core, one line each.</summary>
     public readonly List<string> reports = new List<string>();
-    public int shownBanner = -1;
     public CAScene lastRTBScene;
-    readonly Dictionary<int, (GameObject target, string image1, string image2)> nativeAds = new Dictionary<int, (GameObject, string, string)>();
 
     static ConsoliAds() => Host.OnReset += () =>
     {
@@ -78,17 +76,17 @@ public class ConsoliAds : MonoBehaviour
 
     public bool IsInterstitialAvailable(int index) => true;
     public void ShowInterstitial(int index) => Report("ShowInterstitial " + index);
-    public void ShowBanner(int index) { Report("ShowBanner " + index); shownBanner = index; }
-    public void HideBanner() { Report("HideBanner"); shownBanner = -1; }
+    public void ShowBanner(int index) => Report("ShowBanner " + index);
+    public void HideBanner() => Report("HideBanner");
 
-    public void ConfigureAdmobNativeAd(int index, GameObject target, string image1, string image2) => nativeAds[index] = (target, image1, image2);
+    public void ConfigureAdmobNativeAd(int index, GameObject target, string image1, string image2) { }
     public void ShowNativeAd(int index)
     {
         Report("ShowNativeAd " + index);
         onNativeAdLoadedEvent?.Invoke(AdNetworkName.ADMOBNATIVEAD);
     }
     public void onGUIForNativeAd(int index) { }
-    public void onDestroyForNativeAd(int index) => nativeAds.Remove(index);
+    public void onDestroyForNativeAd(int index) { }
 
     // What the network adapters report.
     public void onAdNetworkInitialized(AdNetworkName network, bool success, bool isInterstitial) => Report("onAdNetworkInitialized " + network + " " + success);

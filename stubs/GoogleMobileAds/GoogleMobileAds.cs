@@ -17,13 +17,12 @@ namespace GoogleMobileAds.Api
 
     public class AdRequest
     {
-        public bool childDirected;
         public readonly Dictionary<string, string> extras = new Dictionary<string, string>();
 
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
-            public Builder TagForChildDirectedTreatment(bool tag) { request.childDirected = tag; return this; }
+            public Builder TagForChildDirectedTreatment(bool tag) => this;
             public Builder AddExtra(string key, string value) { request.extras[key] = value; return this; }
             public AdRequest Build() => request;
         }
@@ -34,24 +33,18 @@ namespace GoogleMobileAds.Api
         public string Message { get; set; }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
 
     public class AdSize
     {
-        public int Width { get; }
-        public int Height { get; }
-        AdSize(int width, int height) { Width = width; Height = height; }
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize MediumRectangle = new AdSize(300, 250);
-        public static readonly AdSize IABBanner = new AdSize(468, 60);
-        public static readonly AdSize Leaderboard = new AdSize(728, 90);
-        public static readonly AdSize SmartBanner = new AdSize(0, 0);
+        AdSize() { }
+        public static readonly AdSize Banner = new AdSize();
+        public static readonly AdSize MediumRectangle = new AdSize();
+        public static readonly AdSize IABBanner = new AdSize();
+        public static readonly AdSize Leaderboard = new AdSize();
+        public static readonly AdSize SmartBanner = new AdSize();
     }
 
     /// <summary>What every format shares: load on the next frame, then show once.</summary>
@@ -116,7 +109,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Open();
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             Close();
         }
     }

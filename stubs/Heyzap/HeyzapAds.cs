@@ -7,13 +7,12 @@ namespace Heyzap
     {
         public static bool? gdprConsent;
         public static string publisherId;
-        public static int options;
         public static bool started, debugLogsHidden;
 
-        static HeyzapAds() => Host.OnReset += () => { gdprConsent = null; publisherId = null; options = 0; started = debugLogsHidden = false; };
+        static HeyzapAds() => Host.OnReset += () => { gdprConsent = null; publisherId = null; started = debugLogsHidden = false; };
 
         public static void SetGdprConsent(bool consent) => gdprConsent = consent;
-        public static void Start(string publisherId, int options) { HeyzapAds.publisherId = publisherId; HeyzapAds.options = options; started = true; }
+        public static void Start(string publisherId, int options) { HeyzapAds.publisherId = publisherId; started = true; }
         public static void HideDebugLogs() => debugLogsHidden = true;
     }
 }

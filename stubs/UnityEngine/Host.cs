@@ -312,10 +312,12 @@ namespace UnityEngine
             Random.rng = new System.Random(0);
             ResetLayers();
             Platform = RuntimePlatform.LinuxPlayer;
+            // The save folder of the previous start goes with it, when a Reset made it.
+            if (Path.GetFileName(persistentDataPath ?? "").StartsWith("unity-host-") && Directory.Exists(persistentDataPath))
+                Directory.Delete(persistentDataPath, true);
             PersistentDataPath = Path.Combine(Path.GetTempPath(), "unity-host-" + Guid.NewGuid().ToString("N"));
             Screen.SetResolution(1280, 720, true);
             AudioListener.volume = 1;
-            QualitySettings.SetQualityLevel(0);
             Quitting = false;
             Logs.Clear(); Exceptions.Clear(); OpenedUrls.Clear();
             AndroidJavaObject.Reset();

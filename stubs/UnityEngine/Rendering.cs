@@ -178,9 +178,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level;
-        public static void SetQualityLevel(int index) => level = index;
-        public static int GetQualityLevel() => level;
+        public static void SetQualityLevel(int index) { }
     }
 
     public static class Gizmos
@@ -233,8 +231,6 @@ namespace UnityEngine
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
         readonly Dictionary<AvatarIKGoal, (float posWeight, float rotWeight, Vector3 pos, Quaternion rot)> ik =
             new Dictionary<AvatarIKGoal, (float, float, Vector3, Quaternion)>();
-        public Vector3 lookAtPosition;
-        public float lookAtWeight;
 
         public static int StringToHash(string name)
         {
@@ -256,8 +252,8 @@ namespace UnityEngine
         public void SetIKRotation(AvatarIKGoal goal, Quaternion value) { var v = Goal(goal); v.Item4 = value; ik[goal] = v; }
         public float GetIKPositionWeight(AvatarIKGoal goal) => Goal(goal).Item1;
         public Vector3 GetIKPosition(AvatarIKGoal goal) => Goal(goal).Item3;
-        public void SetLookAtPosition(Vector3 position) => lookAtPosition = position;
-        public void SetLookAtWeight(float weight, float bodyWeight, float headWeight) => lookAtWeight = weight;
+        public void SetLookAtPosition(Vector3 position) { }
+        public void SetLookAtWeight(float weight, float bodyWeight, float headWeight) { }
     }
 
     public class Animation : Behaviour
