@@ -61,8 +61,7 @@ public class ConsoliAds : MonoBehaviour
     }
 
     public void LoadRewarded(int index) => Report("LoadRewarded " + index);
-    public bool IsRewardedVideoAvailable(int index) =>
-        Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+    public bool IsRewardedVideoAvailable(int index) => Host.Mobile;
     public void ShowRewardedVideo(int index)
     {
         Report("ShowRewardedVideo " + index);

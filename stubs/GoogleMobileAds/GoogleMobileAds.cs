@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads SDK (AdMob): an ad service, not rebuilt. A requested ad loads on
-// the next frame (an ad unit id that is empty fails to load; a destroyed ad does neither); showing a loaded ad raises opening
-// then closed, with started and rewarded between them for rewarded video. Called members only.
+// the next frame (an ad unit id that is empty fails to load; a destroyed ad does neither); showing a
+// loaded ad raises opening then closed, with started and rewarded between them for rewarded video.
+// Called members only.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -57,8 +57,7 @@ namespace UnityEngine
                 return Environment.MachineName;
             }
         }
-        public static DeviceType deviceType =>
-            Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer ? DeviceType.Handheld : DeviceType.Desktop;
+        public static DeviceType deviceType => Host.Mobile ? DeviceType.Handheld : DeviceType.Desktop;
         public static string operatingSystem => RuntimeInformation.OSDescription;
     }
 

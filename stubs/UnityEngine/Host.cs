@@ -62,6 +62,8 @@ namespace UnityEngine
 
         /// <summary>The platform the player runs as; a test may choose Android or IPhonePlayer.</summary>
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
+        /// <summary>Whether the player runs as Android or iOS, a handheld with the ad SDKs and its own save folder.</summary>
+        public static bool Mobile => Platform == RuntimePlatform.Android || Platform == RuntimePlatform.IPhonePlayer;
         public static string PersistentDataPath
         {
             get { Directory.CreateDirectory(persistentDataPath); return persistentDataPath; }

@@ -119,9 +119,8 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename) => pending.Add(filename);
         internal static void WritePending()
         {
-            bool mobile = Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
             foreach (string f in pending)
-                File.WriteAllBytes(mobile ? Path.Combine(Application.persistentDataPath, f) : f, Texture2D.BlankPng(Screen.width, Screen.height));
+                File.WriteAllBytes(Host.Mobile ? Path.Combine(Application.persistentDataPath, f) : f, Texture2D.BlankPng(Screen.width, Screen.height));
             pending.Clear();
         }
     }
