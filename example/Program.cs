@@ -87,12 +87,12 @@ public static class Program
         Host.Step();
     }
 
-    /// <summary>One finger; a drag also works the touchpad's axes for that frame.</summary>
+    /// <summary>One finger; while the first-person touchpad shows, a drag also works its axes for that frame.</summary>
     static void Touch(string xy, bool begin)
     {
         float[] p = xy.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
         var at = new Vector2(p[0], p[1]);
-        if (!begin && touching)
+        if (!begin && touching && GameObject.Find("Canvas/FPSPanel/TouchPad") != null)
         {
             Host.SetAxis("TouchPad1", at.x - finger.x);
             Host.SetAxis("TouchPad2", at.y - finger.y);

@@ -6,9 +6,9 @@ using Xunit;
 public class CuttingTests : GameTest
 {
     /// <summary>A level with this tool in the right hand, switched to barber mode.</summary>
-    static Instrument BarberMode(string tool, int level = 2)
+    static Instrument BarberMode(string tool)
     {
-        PlayLevel(level);
+        PlayLevel(2);
         Find<ChefController>().curPicked = At("DefaultTools/" + tool).GetComponent<Pickable>();
         Any<ControllerConverter>().Shift();
         Host.Step();
@@ -107,9 +107,19 @@ public class CuttingTests : GameTest
     }
 
     [Fact]
-    public void The_brush_foams_the_hair_and_enough_foam_makes_the_razor_pickable()
+    public void Turning_reaches_the_side_table_brush_whose_foam_makes_the_razor_pickable_a_few_steps_on()
     {
-        Instrument brush = BarberMode("Brush", 3);
+        PlayLevel(3);
+        PutOnCape();
+        Swipe("TouchPad1", -188);
+        Assert.Equal("Brush", TextAt("Canvas/FPSPanel/AimText"));
+        Click("Canvas/FPSPanel/Pick");
+        Host.Run(5);
+        ChefController chef = Find<ChefController>();
+        Assert.Same(chef.RightHandBone, chef.curPicked.transform.parent);
+        Assert.Equal("Brush", chef.curPicked.name);
+        Click("Canvas/FPSPanel/Convert");
+        Instrument brush = Any<ControllerConverter>().curInstrument;
         Assert.Equal("Untagged", At("DefaultTools/Razor").tag);
 
         // The middle row's first columns: each touch foams its column's three hairs.
@@ -122,10 +132,19 @@ public class CuttingTests : GameTest
 
         TouchAt(Accuracy.RemovingHairs[7].transform.position);
         TouchAt(Accuracy.RemovingHairs[8].transform.position);
-        Host.Step();
+        Release();
         Assert.Equal(12, FoamChecker.foam.FoamCount);
         Assert.All(Accuracy.RemovingHairs, h => Assert.True(h.activeSelf));
         Assert.Equal("Foam", Accuracy.RemovingHairs[0].GetComponent<MeshRenderer>().material.name);
         Assert.Equal("Pickable", At("DefaultTools/Razor").tag);
+
+        Click("Canvas/BarberPanel/Back");
+        Swipe("TouchPad1", 30);
+        for (int i = 0; i < 10; i++) Host.Press(KeyCode.W);
+        Assert.Equal("Razor", TextAt("Canvas/FPSPanel/LeftAimText"));
+        Click("Canvas/FPSPanel/LeftPick");
+        Host.Run(5);
+        Assert.Equal("Razor", chef.leftCurPicked.name);
+        Assert.Same(chef.LeftHandBone, chef.leftCurPicked.transform.parent);
     }
 }

@@ -95,6 +95,15 @@ public abstract class GameTest : IDisposable
         Host.Step();
     }
 
+    /// <summary>A drag on the first-person touchpad for one frame (0.2 degrees a pixel), as CN Controls reports it.</summary>
+    protected static void Swipe(string axis, float pixels)
+    {
+        Host.SetAxis(axis, pixels);
+        Host.Step();
+        Host.SetAxis(axis, 0);
+        Host.Step();
+    }
+
     protected static void Release()
     {
         Host.Touch(0, null);

@@ -73,8 +73,8 @@ public class HandsTests : GameTest
     {
         PlayLevel(2);
         Assert.Equal(1.5f, Chef.rightHandRange);
-        At("FPSPlayer/HandsRig/FPSCamera").transform.localEulerAngles = new Vector3(60, 0, 0);
-        Host.Step();
+        // A drag down of 300 pixels looks 60 degrees down.
+        Swipe("TouchPad2", -300);
         Assert.Equal(2f, Chef.rightHandRange);
     }
 

@@ -25,9 +25,8 @@ public class TutorialTests : GameTest
         Host.Press(KeyCode.W);
         Host.Run(3);
         Assert.True(At("Canvas/FPSPanel/TouchPadInstruction"));
-        Host.SetAxis("TouchPad1", 40);
-        Host.Step();
-        Host.SetAxis("TouchPad1", 0);
+        Swipe("TouchPad1", 40);
+        Swipe("TouchPad1", -40);
         Assert.Equal("Pickable", At("Cape").tag);
         Host.Run(1);
         Assert.True(At("Canvas/FPSPanel/DropInstruction"));
