@@ -25,7 +25,7 @@ namespace UnityStandardAssets.Characters.FirstPerson
             if (cameraHeld) return;
             transform.Rotate(new Vector3(0, 0.2f * CnInputManager.GetAxis("TouchPad1"), 0));
             pitch = Mathf.Clamp(pitch - 0.2f * CnInputManager.GetAxis("TouchPad2"), -80, 80);
-            if (view != null) view.transform.localEulerAngles = new Vector3(pitch, 0, 0);
+            view.transform.localEulerAngles = new Vector3(pitch, 0, 0);
             Vector3 walk = transform.forward * CnInputManager.GetAxis("Vertical") + transform.right * CnInputManager.GetAxis("Horizontal");
             transform.position += walk * (2 * Time.deltaTime);
         }
