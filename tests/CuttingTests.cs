@@ -139,7 +139,8 @@ public class CuttingTests : GameTest
         Assert.Equal("Pickable", At("DefaultTools/Razor").tag);
 
         Click("Canvas/BarberPanel/Back");
-        Swipe("TouchPad1", 30);
+        Swipe("TouchPad1", 20);
+        Assert.Equal("Left Hand", TextAt("Canvas/FPSPanel/LeftAimText"));
         for (int i = 0; i < 10; i++) Host.Press(KeyCode.W);
         Assert.Equal("Razor", TextAt("Canvas/FPSPanel/LeftAimText"));
         Click("Canvas/FPSPanel/LeftPick");
