@@ -47,6 +47,7 @@ public class AdmobNativeAd : MonoBehaviour
     private void OnDestroy()
     {
         Debug.Log("NativeAdTest was destroyed!");
+        ConsoliAds.onConsoliAdsInitializationSuccess -= onConsoliAdsInitialization;
 
     }
 

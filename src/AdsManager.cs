@@ -135,7 +135,9 @@ public class AdsManager : MonoBehaviour
 
 
                 ConsoliAds.Instance.ShowInterstitial(addIndex);
-                ConsoliAds.onConsoliAdsInitializationSuccess += ShowAdStat;
+                // The stat is recorded when the interstitial closes; one subscription is kept.
+                ConsoliAds.onInterstitialAdClosedEvent -= ShowAdStat;
+                ConsoliAds.onInterstitialAdClosedEvent += ShowAdStat;
             }
         }
     }

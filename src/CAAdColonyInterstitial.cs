@@ -65,8 +65,7 @@ internal class CAAdColonyInterstitial : AdNetwork
     }
 
     /// <summary>
-    /// This checks only the state; after an expiry the state stays Completed while Ad is null, so
-    /// showAd can still return false.
+    /// This checks only the state; an expiry requests a new ad, so the state leaves Completed.
     /// </summary>
     public override bool isAdAvailable(PlaceholderName placeholder = PlaceholderName.None)
     {
@@ -111,13 +110,14 @@ internal class CAAdColonyInterstitial : AdNetwork
     }
 
     /// <summary>
-    /// Expiry drops the ad but leaves isAdLoaded unchanged.
+    /// Expiry drops the ad and requests a new one.
     /// </summary>
     public void HandleOnExpiring(InterstitialAd ad_)
     {
         if (ad_.ZoneId == interstitialZoneID)
         {
             Ad = null;
+            requestAd();
         }
     }
 

@@ -104,6 +104,7 @@ internal class CAAdColonyRewardedVideo : AdNetwork
         if (ad_.ZoneId == rewardedZoneID)
         {
             Ad = null;
+            requestAd();
         }
     }
 
@@ -115,11 +116,12 @@ internal class CAAdColonyRewardedVideo : AdNetwork
         }
     }
 	/// <summary>
-	/// The reward is passed on for this zone whatever the values of success and amount.
+	/// The reward is passed on for this zone only when the video was completed; the amount is not
+	/// read.
 	/// </summary>
 	public void HandleOnRewardGranted(string zoneId, bool success, string productId, int amount)
 	{
-		if(zoneId==rewardedZoneID)
+		if(zoneId==rewardedZoneID && success)
 		{
 
 			ConsoliAds.Instance.onRewardedVideoAdCompleted(AdNetworkName.ADCOLONYREWARDEDVIDEO);

@@ -76,7 +76,8 @@ internal class CAAdmobBannerAd : AdNetwork
                 break;
         }
 
-        // Each call creates a new BannerView without destroying the previous one.
+        // Each call destroys the previous BannerView before creating a new one.
+        hideBanner();
         bannerView = new BannerView(adIDs["adUnitID"],  size, position);
 
         // Register for ad events.
@@ -101,14 +102,15 @@ internal class CAAdmobBannerAd : AdNetwork
     }
 
     /// <summary>
-    /// Hiding destroys the view, so showBanner does nothing until requestBanner is called again,
-    /// because bannerView still points at the destroyed view.
+    /// Hiding destroys the view and drops it, so showBanner does nothing until requestBanner is
+    /// called again.
     /// </summary>
     public override void hideBanner()
     {
         if (bannerView != null)
         {
             bannerView.Destroy();
+            bannerView = null;
         }
     }
 

@@ -33,17 +33,19 @@ class CAApplovinBannerAd : AdNetwork
 
     /// <summary>
     /// adSize is ignored. Positions are passed as fixed negative codes rather than coordinates, and
-    /// positions without their own case (Top, BottomLeft, Center and any others) all use the same
-    /// code pair.
+    /// positions without their own case (Top, Center and any others) all use the same code pair.
     /// </summary>
     public override void requestBanner(BannerSize adSize, BannerPosition adPosition)
     {
         switch (adPosition)
         {
             case BannerPosition.Top:
-            case BannerPosition.BottomLeft:
             case BannerPosition.Center:
                 AppLovin.ShowAd(-10000f, -40000f);
+            break;
+
+            case BannerPosition.BottomLeft:
+                AppLovin.ShowAd(-20000f, -50000f);
             break;
             
             case BannerPosition.Bottom:

@@ -53,6 +53,11 @@ internal class CAFacebookBannerAd : AdNetwork
                 break;
         }
 
+        // The previous banner is disposed so each adapter holds one live banner with its handlers.
+        if (adView != null)
+        {
+            adView.Dispose();
+        }
         adView = new AdView(adIDs[CAConstants.ADUNIT_ID], this.adSize);
         adView.Register(ConsoliAds.Instance.gameObject);
         // Handlers are attached before LoadAd so the load callback that shows the banner is

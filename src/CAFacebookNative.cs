@@ -69,6 +69,11 @@ public class CAFacebookNative : AdNetwork
 
     public override bool showAd()
     {
+        // The previous native ad is disposed so each adapter holds one live ad with its handlers.
+        if (nativeAd)
+        {
+            nativeAd.Dispose();
+        }
         nativeAd = new NativeAd(adIDs["adUnitID"]);
         nativeAd.RegisterGameObject(unityGameObject);
         nativeAd.NativeAdDidLoad += HandleNativeAdDidLoad;

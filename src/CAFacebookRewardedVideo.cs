@@ -21,6 +21,11 @@ public class CAFacebookRewardedVideo : AdNetwork
 
     public override void requestAd(PlaceholderName placeholder = PlaceholderName.None)
     {
+        // The previous ad is disposed so each adapter holds one live rewarded ad with its handlers.
+        if (rewardedVideoAd != null)
+        {
+            rewardedVideoAd.Dispose();
+        }
         rewardedVideoAd = new AudienceNetwork.RewardedVideoAd(adIDs["adUnitID"]);
         rewardedVideoAd.Register(ConsoliAds.Instance.gameObject);
         rewardedVideoAd.RewardedVideoAdDidLoad += HandleRewardedVideoAdDidLoad;

@@ -60,6 +60,10 @@ public class RTBNetworkManager
 		string strJson = CAAdnetworkUtils.CompressJson (objDataObject.ToString());
 
 		WWW www = NetworkCall(3, strJson);
+		if (www == null) {
+			RTBManager.Instance.onRequestFailed (requestedAdType, sceneIndex);
+			yield break;
+		}
 
 		float elapsedTime = 0.0f;
 		float timeout = 3f;
@@ -100,6 +104,7 @@ public class RTBNetworkManager
 			else{
 				RTBManager.Instance.onRequestFailed (requestedAdType, sceneIndex);
 			}
+			www.Dispose();
 			yield break;
 		}
     }

@@ -77,7 +77,8 @@ public class RewardManager : MonoBehaviour{
                         case (int)Invector.RewardType.LevelTimeUp:
                             // Only LevelTimeUp logs an ad-shown event; it pairs with the
                             // ad-completed event logged in GiveRewrd.
-                            AdsAndRewardAnalyticsManager.Instance.rewardedVideoAdsStats.LevelFailedTimeUpAdEvent.OnAdShown.Invoke();
+                            if (AdsAndRewardAnalyticsManager.Instance)
+                                AdsAndRewardAnalyticsManager.Instance.rewardedVideoAdsStats.LevelFailedTimeUpAdEvent.OnAdShown.Invoke();
                             break;
                     }
                 }

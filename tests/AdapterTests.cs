@@ -76,7 +76,8 @@ public class AdapterTests : GameTest
         int completed = 0;
         ConsoliAds.onRewardedVideoAdCompletedEvent += () => completed++;
         Assert.True(RequestAndShow(Adapter<CAAdmobRewardedVideo>(AdNetworkName.ADMOBREWARDEDVIDEO)));
-        Assert.True(RequestAndShow(Adapter<CAAdColonyRewardedVideo>(AdNetworkName.ADCOLONYREWARDEDVIDEO, "zone-r", "zone-i")));
+        var colony = Adapter<CAAdColonyRewardedVideo>(AdNetworkName.ADCOLONYREWARDEDVIDEO, "zone-r", "zone-i");
+        Assert.True(RequestAndShow(colony));
         Assert.True(RequestAndShow(Adapter<CAFacebookRewardedVideo>(AdNetworkName.FACEBOOKREWARDEDVIDEO)));
         Assert.True(RequestAndShow(Adapter<CAApplovinRewardedVideo>(AdNetworkName.APPLOVINREWARDEDVIDEO)));
 
@@ -87,6 +88,10 @@ public class AdapterTests : GameTest
         Assert.Contains("onRewardedVideoAdCompleted ADCOLONYREWARDEDVIDEO", Reports);
         Assert.Equal(2, completed);
         Assert.Equal(1, AppLovin.rewardedShown);
+
+        // AdColony reports a video closed before its end as a reward without success.
+        colony.HandleOnRewardGranted("zone-r", false, "", 0);
+        Assert.Equal(2, completed);
     }
 
     [Fact]
@@ -97,6 +102,10 @@ public class AdapterTests : GameTest
         var view = (GoogleMobileAds.Api.BannerView)Field(admob, "bannerView");
         Assert.Equal((GoogleMobileAds.Api.AdSize.Leaderboard, GoogleMobileAds.Api.AdPosition.BottomLeft), (view.Size, view.Position));
         Assert.True(view.Visible);
+        // A new request takes the old banner off the screen.
+        admob.requestBanner(BannerSize.Banner, BannerPosition.Top);
+        Assert.False(view.Visible);
+        view = (GoogleMobileAds.Api.BannerView)Field(admob, "bannerView");
         admob.hideBanner();
         Assert.False(view.Visible);
 
@@ -173,6 +182,18 @@ public class AdapterTests : GameTest
         Assert.Equal(AdNetwork.RequestState.Failed, admob.isAdLoaded);
         Assert.False(admob.showAd());
         Assert.Contains("onAdLoadFailed ADMOBREWARDEDVIDEO REWARDED", Reports);
+
+        // An expired AdColony ad is no longer available, and a new one is asked for.
+        var expiring = Adapter<CAAdColonyInterstitial>(AdNetworkName.ADCOLONY, "zone-i", "zone-r");
+        var expiringVideo = Adapter<CAAdColonyRewardedVideo>(AdNetworkName.ADCOLONYREWARDEDVIDEO, "zone-r", "zone-i");
+        expiring.requestAd();
+        expiringVideo.requestAd();
+        Host.Step();
+        expiring.HandleOnExpiring(new AdColony.InterstitialAd { ZoneId = "zone-i" });
+        expiringVideo.HandleOnExpiring(new AdColony.InterstitialAd { ZoneId = "zone-r" });
+        Assert.False(expiring.isAdAvailable() || expiringVideo.isAdAvailable());
+        Host.Step();
+        Assert.True(expiring.showAd() && expiringVideo.showAd());
 
         var colony = Adapter<CAAdColonyInterstitial>(AdNetworkName.ADCOLONY, "", "zone-r");
         colony.requestAd();

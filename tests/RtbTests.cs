@@ -108,6 +108,15 @@ public class RtbTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void With_no_network_layer_the_bid_fails_and_a_later_one_is_sent()
+    {
+        UnityEngine.Object.DestroyImmediate(Find<NetworkLayer>().gameObject);
+        Assert.Equal("onGetRTBFail INTERSTITIAL 0", Fetch(AdFormat.INTERSTITIAL));
+        Assert.Equal("onGetRTBFail INTERSTITIAL 0", Fetch(AdFormat.INTERSTITIAL));
+        Assert.Equal(0, requests);
+    }
+
+    [Fact]
     public void An_answer_marked_gzip_that_does_not_unzip_fails_the_bid()
     {
         mode = "garbled";

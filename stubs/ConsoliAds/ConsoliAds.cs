@@ -3,8 +3,9 @@
 // raises its events (initialize raises the init event; as on a device, where the service fills its
 // placements itself, a rewarded video is ready for every placement when the player runs as Android
 // or iOS and for none elsewhere, where the SDK does not run; a shown one counts as watched and
-// raises the completed event on a later frame, since the scripts subscribe after showing), and
-// records what the network adapters report to it. Called members only.
+// raises the completed event on a later frame, since the scripts subscribe after showing, as a
+// shown interstitial raises its closed event), and records what the network adapters report to
+// it. Called members only.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ public class ConsoliAds : MonoBehaviour
 
     public static event Action onConsoliAdsInitializationSuccess;
     public static event Action onRewardedVideoAdCompletedEvent;
+    public static event Action onInterstitialAdClosedEvent;
     public static event Action<AdNetworkName> onNativeAdLoadedEvent;
 
     public bool ChildDirected;
@@ -33,6 +35,7 @@ public class ConsoliAds : MonoBehaviour
     {
         onConsoliAdsInitializationSuccess = null;
         onRewardedVideoAdCompletedEvent = null;
+        onInterstitialAdClosedEvent = null;
         onNativeAdLoadedEvent = null;
     };
 
@@ -74,7 +77,16 @@ public class ConsoliAds : MonoBehaviour
     }
 
     public bool IsInterstitialAvailable(int index) => true;
-    public void ShowInterstitial(int index) => Report("ShowInterstitial " + index);
+    public void ShowInterstitial(int index)
+    {
+        Report("ShowInterstitial " + index);
+        StartCoroutine(CloseInterstitial());
+    }
+    IEnumerator CloseInterstitial()
+    {
+        yield return null;
+        onInterstitialAdClosedEvent?.Invoke();
+    }
     public void ShowBanner(int index) => Report("ShowBanner " + index);
     public void HideBanner() => Report("HideBanner");
 
