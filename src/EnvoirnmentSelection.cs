@@ -204,8 +204,11 @@ public class EnvoirnmentSelection : MonoBehaviour
         if(ConsoliAds.Instance.IsRewardedVideoAvailable(0))
         {
             ConsoliAds.Instance.ShowRewardedVideo(0);
-            // Subscribes after showing the ad. UnlockNextLevel removes itself when it runs.
-            ConsoliAds.onRewardedVideoAdCompletedEvent += UnlockNextLevel;
+            // Subscribes once, after showing the ad. UnlockNextLevel removes itself when it runs.
+            // When the level button asked, VideoCompleteFunction already unlocks for this ad.
+            ConsoliAds.onRewardedVideoAdCompletedEvent -= UnlockNextLevel;
+            if (btnCall == null || btnCall.name != "level")
+                ConsoliAds.onRewardedVideoAdCompletedEvent += UnlockNextLevel;
         }
     }
 
@@ -313,6 +316,12 @@ public class EnvoirnmentSelection : MonoBehaviour
             ConsoliAds.onRewardedVideoAdCompletedEvent -= VideoCompleteFunction;
         }
 
+    }
+
+    private void OnDestroy()
+    {
+        // An unlock video closed early leaves UnlockNextLevel waiting; it goes with this screen.
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= UnlockNextLevel;
     }
 
 

@@ -326,8 +326,8 @@ public class Main_Menu : MonoBehaviour {
 		switch (QDropDown.value)
 		{
 			case 0: QualitySettings. SetQualityLevel(0); PlayerPrefs.SetInt("Quality", 0); break;
-			case 1: QualitySettings.SetQualityLevel(0); PlayerPrefs.SetInt("Quality", 1); break;
-			case 2: QualitySettings.SetQualityLevel(0); PlayerPrefs.SetInt("Quality", 2); break;
+			case 1: QualitySettings.SetQualityLevel(1); PlayerPrefs.SetInt("Quality", 1); break;
+			case 2: QualitySettings.SetQualityLevel(2); PlayerPrefs.SetInt("Quality", 2); break;
 		}
 
 		// Stores the dropdown index (0 to 2) for other scenes to read.
@@ -350,6 +350,13 @@ public class Main_Menu : MonoBehaviour {
 
     void OnApplicationQuit()
     {
+    }
+
+    void OnDestroy()
+    {
+        // A booster video skipped or failed leaves its handler on the static event; it goes with
+        // this menu.
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetDoubleTimeInstantBooster);
     }
 
 }

@@ -628,10 +628,11 @@ public class Manager : MonoBehaviour
 
     public void WatchVideoForCoinsComplete()
     {
-        MonoSingleton<CallAndroidHelper>.instance.CallAndroid("200", (msg) =>
+        // With an ad ready its completion grants the coins, so Java's answer then grants nothing.
+        MonoSingleton<CallAndroidHelper>.instance.CallAndroid("200", ConsoliAds.Instance.IsRewardedVideoAvailable(6) ? null : (System.Action<string>)((msg) =>
         {
             WatchedVideoComplete();
-        });
+        }));
 
         if (ConsoliAds.Instance.IsRewardedVideoAvailable(6))
         {
@@ -879,7 +880,7 @@ public class Manager : MonoBehaviour
             temp = Mathf.Lerp(0, timeTaken, t / 2);
             t += Time.deltaTime;
             TimeTaken.text = Mathf.Floor(temp / 60) >= 10 ? Mathf.Floor(temp / 60).ToString() : "0" + Mathf.Floor(temp / 60);
-            TimeTaken.text += " : " + (Mathf.RoundToInt(temp % 60) >= 10 ? Mathf.RoundToInt(temp % 60).ToString() : "0" + (Mathf.RoundToInt(temp % 60).ToString()));
+            TimeTaken.text += " : " + (Mathf.Floor(temp % 60) >= 10 ? Mathf.Floor(temp % 60).ToString() : "0" + (Mathf.Floor(temp % 60).ToString()));
             yield return null;
         }
     }
@@ -924,8 +925,9 @@ public class Manager : MonoBehaviour
         {
             bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + imageName);
         }
-        else if (Application.platform == RuntimePlatform.OSXEditor)
+        else
         {
+            // Other players save the capture in the working folder.
             bytes = File.ReadAllBytes(imageName);
         }
 

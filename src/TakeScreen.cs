@@ -13,7 +13,7 @@ public class TakeScreen : MonoBehaviour
         
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetMouseButtonDown(0))
         {
@@ -32,7 +32,8 @@ public class TakeScreen : MonoBehaviour
             yield return null;
         }
 
-        byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + filename);
+        // Mobile players save the capture in the persistent data folder, others in the working folder.
+        byte[] bytes = File.ReadAllBytes(Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer ? Application.persistentDataPath + "/" + filename : filename);
 
         Texture2D tex = new Texture2D(Screen.width, Screen.height);
         // LoadImage resizes the texture to the PNG's own dimensions.

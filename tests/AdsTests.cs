@@ -17,7 +17,7 @@ public class AdsTests : GameTest
     static int Count(string log) => Host.Logs.Count(l => l == log);
 
     [Fact]
-    public void On_Android_the_level_complete_booster_video_grants_the_booster_once()
+    public void On_Android_the_level_complete_videos_grant_the_booster_and_the_double_coins_once()
     {
         Host.Platform = RuntimePlatform.Android;
         FinishLevel2(15);
@@ -32,6 +32,13 @@ public class AdsTests : GameTest
         Global.hasDoubleAbilityReward = false;
         ConsoliAds.Instance.onRewardedVideoAdCompleted(AdNetworkName.ADMOBREWARDEDVIDEO);
         Assert.False(Global.hasDoubleAbilityReward);
+
+        // The double coins video: its completion adds the label's 250 once, and Java's answer nothing.
+        Click("Canvas/LevelEndPanel/Panel/WatchVideo");
+        Host.Step();
+        At("CallAndroidHelper").SendMessage("JavaMessage", "200");
+        Assert.Equal(500, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("500", Manager.manager.CoinCount.text);
     }
 
     [Fact]
@@ -85,7 +92,7 @@ public class AdsTests : GameTest
     }
 
     [Fact]
-    public void An_interstitial_stat_goes_to_its_placement_event_once_the_core_is_ready()
+    public void An_interstitial_stat_goes_to_its_placement_event_when_the_ad_closes()
     {
         Host.Platform = RuntimePlatform.Android;
         OpenMenu();
@@ -100,12 +107,15 @@ public class AdsTests : GameTest
 
         AdsManager.Instance.ShowAdd(4);
         Assert.Empty(fired);
-        ConsoliAds.Instance.initialize(true);
+        Host.Step();
         Assert.Equal(new[] { "LevelFailed" }, fired);
+        AdsManager.Instance.ShowAdd(4);
+        Host.Step();
+        Assert.Equal(new[] { "LevelFailed", "LevelFailed" }, fired);
 
         fired.Clear();
         AdsManager.Instance.ShowAdd(7);
-        ConsoliAds.Instance.initialize(true);
+        Host.Step();
         Assert.Empty(fired);
     }
 
@@ -150,6 +160,12 @@ public class AdsTests : GameTest
         Assert.Contains("ShowNativeAd 0", ConsoliAds.Instance.reports);
         Assert.True(facebook.callToActionButton.gameObject.activeSelf);
         Assert.Equal(1f, facebook.bg.GetComponent<Image>().color.a);
+
+        // A destroyed native ad no longer answers the core's initialization.
+        Object.Destroy(Find<AdmobNativeAd>().gameObject);
+        Host.Step();
+        ConsoliAds.Instance.initialize(true);
+        Assert.Single(ConsoliAds.Instance.reports, r => r == "ShowNativeAd 0");
     }
 
     [Fact]

@@ -130,6 +130,8 @@ public class DebugToolTests : GameTest
             screen = Add<TakeScreen>("ScreenShot");
             screen.img = Add<Image>("Shown");
         });
+        // The click is seen while the game is paused too.
+        Time.timeScale = 0;
         Host.MouseButton(0, true);
         Host.Step();
         Host.MouseButton(0, false);
@@ -157,6 +159,10 @@ public class DebugToolTests : GameTest
         text.gameObject.SetActive(false);
         text.ClickLink("privacy");
         Assert.Single(Host.OpenedUrls);
+
+        text.gameObject.SetActive(true);
+        text.ClickLink("privacy");
+        Assert.Equal(2, Host.OpenedUrls.Count);
     }
 
     [Fact]

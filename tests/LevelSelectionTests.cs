@@ -63,6 +63,11 @@ public class LevelSelectionTests : GameTest
         ConsoliAds.Instance.onRewardedVideoAdCompleted(AdNetworkName.ADMOBREWARDEDVIDEO);
         Assert.Equal(1, PlayerPrefs.GetInt("CompletedLevels"));
         Assert.Equal(250, PlayerPrefs.GetInt("Coin"));
+
+        // The level button's video shown through the unlock-level path counts once.
+        Find<EnvoirnmentSelection>().WatchVideoToUnlockLevel();
+        Host.Step();
+        Assert.Equal(2, PlayerPrefs.GetInt("CompletedLevels"));
     }
 
     [Fact]

@@ -110,6 +110,8 @@ public class LevelTests : GameTest
         Assert.False(Manager.manager.nextLevelBtn.activeSelf);
         Assert.False(Manager.manager.reviveLevelBtn.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("CompletedLevels"));
+        // The desktop player reads its screenshot back from the working folder.
+        Assert.Equal(1280, Manager.manager.LEScreenShot.sprite.texture.width);
     }
 
     [Fact]

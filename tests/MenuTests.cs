@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MenuTests : GameTest
@@ -64,6 +65,7 @@ public class MenuTests : GameTest
         Click("Canvas/SettingsPanel/Box/Resolution/854x480");
 
         Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(2, QualitySettings.GetQualityLevel());
         Assert.Equal(2, Global.QIndex);
         Assert.Equal((854, 480), (Screen.width, Screen.height));
         Click("Canvas/SettingsPanel/Box/Close");
@@ -79,6 +81,22 @@ public class MenuTests : GameTest
 
         Assert.True(Global.hasDoubleTimeReward);
         Assert.False(At("Canvas/OfferPanel"));
+    }
+
+    [Fact]
+    public void A_booster_video_left_unfinished_grants_nothing_once_the_menu_is_gone()
+    {
+        Host.Platform = RuntimePlatform.Android;
+        OpenMenu();
+        Click("Canvas/Booster");
+        Assert.True(Host.Click(At("Canvas/OfferPanel/Watch").GetComponent<Button>()));
+        // The video is skipped: it never reports completion.
+        ConsoliAds.Instance.StopAllCoroutines();
+        SceneManager.LoadScene("GamePlay13");
+        Host.Step();
+
+        ConsoliAds.Instance.onRewardedVideoAdCompleted(AdNetworkName.ADMOBREWARDEDVIDEO);
+        Assert.False(Global.hasDoubleTimeReward);
     }
 
     [Fact]

@@ -177,7 +177,10 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static void SetQualityLevel(int index) { }
+        static int level;
+        static QualitySettings() => Host.OnReset += () => level = 0;
+        public static void SetQualityLevel(int index) => level = index;
+        public static int GetQualityLevel() => level;
     }
 
     public static class Gizmos
