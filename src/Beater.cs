@@ -19,6 +19,8 @@ public class Beater : MonoBehaviour
 
     public void RunBeater()
     {
+        // Only one spin loop runs, even when run again while running or right after a stop.
+        StopAllCoroutines();
         BeaterRunning = true;
         StartCoroutine(RunningBeater());
     }

@@ -40,8 +40,9 @@ public class CameraMovement : MonoBehaviour
         }
 
         distance = Vector3.Distance(transform.position, target.position);
-        // Starts at maxDistance and only eases toward desiredDistance while two fingers are down.
-        currentDistance = maxDistance;
+        // Starts at the measured distance and only eases toward desiredDistance while two fingers
+        // are down.
+        currentDistance = distance;
         desiredDistance = distance;
 
         //be sure to grab the current rotations as starting points.

@@ -70,6 +70,8 @@ public class Chef : MonoBehaviour
     {
         if (three != null)
             myController.StopCoroutine(three);
+
+        myController.rightStickTarget = rightRTarget;
         three = myController.StartCoroutine(myController.LerpRightRWeight(targetValue, speed, 0.01f));
     }
 
@@ -77,6 +79,8 @@ public class Chef : MonoBehaviour
     {
         if (four != null)
             myController.StopCoroutine(four);
+
+        myController.leftStickTarget = leftRTarget;
         four = myController.StartCoroutine(myController.LerpLeftRWeight(targetValue, speed, 0.01f));
     }
 }

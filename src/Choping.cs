@@ -127,6 +127,16 @@ public class Choping : MonoBehaviour
         rightHandPoint.position = curFruit.myKnifeIkPoint.position;
         myController.leftStickTarget = leftHandPoint;
         myController.rightStickTarget = rightHandPoint;
+        // A chop started soon after the last one ended stops that end's target clear and its lerps
+        // back to 0.
+        CancelInvoke("NullifyIK");
+        if (one != null)
+        {
+            myController.StopCoroutine(one);
+            myController.StopCoroutine(two);
+            myController.StopCoroutine(three);
+            myController.StopCoroutine(four);
+        }
         // The handles are kept so that EndChoping can stop these lerps before starting the ones
         // back to 0.
         one = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 1, 0.01f));
@@ -169,10 +179,10 @@ public class Choping : MonoBehaviour
         myController.StopCoroutine(three);
         myController.StopCoroutine(four);
 
-        myController.StartCoroutine(myController.LerpRightHandPositionWeight(0, 2, 0.01f));
-        myController.StartCoroutine(myController.leftLerpValue(0, 2, 0.01f));
-        myController.StartCoroutine(myController.LerpRightRWeight(0, 2, 0.01f));
-        myController.StartCoroutine(myController.LerpLeftRWeight(0, 2, 0.01f));
+        one = myController.StartCoroutine(myController.LerpRightHandPositionWeight(0, 2, 0.01f));
+        two = myController.StartCoroutine(myController.leftLerpValue(0, 2, 0.01f));
+        three = myController.StartCoroutine(myController.LerpRightRWeight(0, 2, 0.01f));
+        four = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2, 0.01f));
 
         chopping = false;
         leftCrossHair.SetActive(true);

@@ -67,9 +67,9 @@ public class ControllerConverter : MonoBehaviour
         }
         else
         {
-            // Returning to hands hides the tool, shows the hands rig (the parent of
-            // handsController) and clears both IK targets.
-            curInstrument.gameObject.SetActive(false);
+            // Returning to hands hides the tools (both, when both hands held one), shows the hands
+            // rig (the parent of handsController) and clears both IK targets.
+            foreach (Instrument instrument in instruments) instrument.gameObject.SetActive(false);
             handsController.transform.parent.gameObject.SetActive(true);
             instrumentController.gameObject.SetActive(false);
             dummyHandController.LeftTarget = null;

@@ -66,9 +66,9 @@ public class CrossHair : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // localEulerAngles.x is in 0–360, so pitch 60 gives a reach of 2. A value such as 350 is
-        // also above 55 and gets the same reach. Both crosshairs write the same rightHandRange.
-        if (mainCam.transform.localEulerAngles.x > 55)
+        // localEulerAngles.x is in 0–360, so pitch 60 gives a reach of 2. Looking up reads as 180
+        // to 360 and keeps the short reach. Both crosshairs write the same rightHandRange.
+        if (mainCam.transform.localEulerAngles.x > 55 && mainCam.transform.localEulerAngles.x < 180)
         {
             controller.rightHandRange = 2;
         }
@@ -195,7 +195,7 @@ public class CrossHair : MonoBehaviour
     public void LeftPickBtnCall()
     {
         controller.LeftPick(hit);
-        if (controller.rightHandOccupied)
+        if (controller.leftHandOccupied)
         {
             PickBtnImg.sprite = PickSpr;
         }

@@ -20,6 +20,7 @@ public class Dialogue : MonoBehaviour
 
     public void UpdateDlg()
     {
+        StopAllCoroutines();
         StartCoroutine(WriteDlg(curDlg));
     }
 

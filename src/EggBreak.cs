@@ -57,7 +57,8 @@ public class EggBreak : Chef
         // after Replace sets broken on the held egg.
         myController.rPos = hit.point + Vector3.up * 0.1f;
         RightHandPositionIK(1, 3);
-        yield return new WaitUntil(() => myController.curPicked.GetComponent<EggBrokenShellReplace>().broken);
+        // Also ends when the hand no longer holds an egg, so the IK still goes back to 0.
+        yield return new WaitUntil(() => !myController.curPicked || !myController.curPicked.GetComponent<EggBrokenShellReplace>() || myController.curPicked.GetComponent<EggBrokenShellReplace>().broken);
         RightHandPositionIK(0, 3);
     }
 
@@ -71,7 +72,7 @@ public class EggBreak : Chef
         RaycastHit hit = leftCrossHair.getHit();
 
         myController.lPos = hit.point + Vector3.up * 0.1f;
-        LeftHandPositionIK(1, 3); yield return new WaitUntil(() => myController.leftCurPicked.GetComponent<EggBrokenShellReplace>().broken);
+        LeftHandPositionIK(1, 3); yield return new WaitUntil(() => !myController.leftCurPicked || !myController.leftCurPicked.GetComponent<EggBrokenShellReplace>() || myController.leftCurPicked.GetComponent<EggBrokenShellReplace>().broken);
         LeftHandPositionIK(0, 3);
     }
 

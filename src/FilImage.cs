@@ -65,11 +65,11 @@ public class FilImage : MonoBehaviour
 
     void OnEnable()
     {
+        // This re-arms the lerp on each enable while ifFillOnEnable is set.
         if (ifFillOnEnable)
         {
+            fillImage = true;
         }
-        // This re-arms the lerp on every enable, whatever ifFillOnEnable says.
-        fillImage = true;
     }
 
     /// <summary>

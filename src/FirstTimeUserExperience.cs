@@ -87,8 +87,8 @@ public class FirstTimeUserExperience : MonoBehaviour
         joyStick.transform.SetAsLastSibling();
         joystickInstruction.SetActive(true);
         touchPad.SetActive(false);
-        // Only positive axis values pass, so pushing only left or down does not advance the step.
-        yield return new WaitUntil(() => CnControls.CnInputManager.GetAxis("Vertical") > 0f || CnControls.CnInputManager.GetAxis("Horizontal") > 0f);
+        // A push in any direction advances the step.
+        yield return new WaitUntil(() => CnControls.CnInputManager.GetAxis("Vertical") != 0f || CnControls.CnInputManager.GetAxis("Horizontal") != 0f);
         OnJoystickMoved.Invoke();
 
         joystickInstruction.SetActive(false);
@@ -105,8 +105,8 @@ public class FirstTimeUserExperience : MonoBehaviour
 
         tapIcon.SetActive(true);
         touchPadInstruction.SetActive(true);
-        // As with the joystick, only a positive swipe axis ends this wait.
-        yield return new WaitUntil(() => CnControls.CnInputManager.GetAxis("TouchPad1") > 0f || CnControls.CnInputManager.GetAxis("TouchPad2") > 0f);
+        // As with the joystick, a swipe in any direction ends this wait.
+        yield return new WaitUntil(() => CnControls.CnInputManager.GetAxis("TouchPad1") != 0f || CnControls.CnInputManager.GetAxis("TouchPad2") != 0f);
         OnTouchpadSwiped.Invoke();
 
         tapIcon.SetActive(false);

@@ -9,8 +9,8 @@ public class HrefManager : MonoBehaviour
 {
     public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();         //list to have multiple links embedded in text
 
-    // Start is called before the first frame update
-    void Start()
+    // Subscribed on each enable, as OnDisable unsubscribes
+    void OnEnable()
     {
         //the function it subscribes to
         this.gameObject.GetComponent<UnityEngine.UI.Extensions.TextPic>().onHrefClick.AddListener(OnHrefClick);

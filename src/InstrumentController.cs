@@ -29,14 +29,14 @@ public class InstrumentController : MonoBehaviour
     {
         if (Input.touchCount > 0)
         {
-            // Cut-off for PC control
-            if (touchId >= Input.touchCount)
+            // Cut-off for PC control: once the tracked finger is gone, the first touch is taken.
+            if (!System.Array.Exists(Input.touches, t => t.fingerId == touchId))
             {
                 mainTouch = Input.GetTouch(0);
             }
             else
             {
-                mainTouch = Input.GetTouch(touchId);
+                mainTouch = System.Array.Find(Input.touches, t => t.fingerId == touchId);
             }
             // Remembers this finger so later frames keep tracking the same touch.
             touchId = mainTouch.fingerId;

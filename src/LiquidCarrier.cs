@@ -40,9 +40,9 @@ public class LiquidCarrier : Carrier
 	}
 
 	public void OnTriggerStay(Collider collider){
-		// Grows any LiquidGrow touched while pouring, with no LiquidInd match; LiquidGrow's own
-		// trigger does check the index.
-		if(collider.GetComponent<LiquidGrow>() && pouring){
+		// Grows a LiquidGrow of the same LiquidInd touched while pouring, as LiquidGrow's own trigger
+		// checks too.
+		if(collider.GetComponent<LiquidGrow>() && collider.GetComponent<LiquidGrow>().LiquidInd == LiquidInd && pouring){
 			collider.GetComponent<LiquidGrow>().GrowLiquid();
 		}
 	}

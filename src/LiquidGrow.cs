@@ -47,9 +47,9 @@ public class LiquidGrow : MonoBehaviour
 		materialOffset = new Vector2(materialOffset.x + Random.Range(0, .2f), materialOffset.y + Random.Range(0, .2f));
 		newMaterial.SetTextureOffset("_MainTex", materialOffset);
 		transform.localScale = Vector3.Lerp(scale[scalingElement], scale[scalingElement+1], percent);
-		// With 4 scales, segment 0 at full gives 2/4*1 = 0.5, and the final segment 2 gives 4/4*1
-		// = 1.
-		filledAmount =  (float)( scalingElement + 2 ) / scale.Length * percent ;
+		// The share of all segments grown: with 4 scales, segment 0 at full gives 1/3, and the final
+		// segment 2 at full gives 1.
+		filledAmount =  ( scalingElement + percent ) / (scale.Length - 1) ;
 
 	}
 

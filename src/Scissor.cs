@@ -34,10 +34,11 @@ public class Scissor : Instrument
         TriggeringCollidersState(true);
         int fingerID = mainTouch.fingerId;
         while (true) {
-            mainTouch = Input.GetTouch(fingerID);
-            // On release the order is: delays reset, accuracy checked, animation and sound
-            // stopped, colliders off, Using cleared, and then the slide back.
-            if (mainTouch.phase == TouchPhase.Ended) {
+            // The finger is looked up by its id, which need not be its index among the touches.
+            mainTouch = System.Array.Find(Input.touches, t => t.fingerId == fingerID);
+            // On release or cancel the order is: delays reset, accuracy checked, animation and
+            // sound stopped, colliders off, Using cleared, and then the slide back.
+            if (mainTouch.phase == TouchPhase.Ended || mainTouch.phase == TouchPhase.Canceled) {
                 ResetDelays();
                 if(Global.cut)
                     Manager.manager.CheckAccuracy();

@@ -42,7 +42,7 @@ public class Trimmer : Instrument
             {
                 source.Stop();          //stop the sound otherwise
             }
-        while (mainTouch.phase != TouchPhase.Ended)         //taking input from user touch touching instrument
+        while (mainTouch.phase != TouchPhase.Ended && mainTouch.phase != TouchPhase.Canceled)         //taking input from user touch touching instrument
         {
             Global.cut = true;      //as the scissor does, a held stroke is a cut, so the release checks accuracy
 
@@ -92,8 +92,8 @@ public class Trimmer : Instrument
 
             yield return null;      //check for finger input again,through corourtines, not updates
             // Touch is a struct copy, so it must be re-read after each yield, or its phase would
-            // never change.
-            mainTouch = Input.GetTouch(id);
+            // never change. It is found by finger id, which need not be its index.
+            mainTouch = System.Array.Find(Input.touches, t => t.fingerId == id);
         }
 
         //after finger is up. instument is stopped

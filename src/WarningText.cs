@@ -32,7 +32,7 @@ public class WarningText : MonoBehaviour {
 
 	public void ShowWarning(string warningText,float duration)
 	{
-		text.text = warningText;
+		StartCoroutine (DisplayToaster(warningText,duration));
 	}
 
 	IEnumerator DisplayToaster(string warningText,float duration)

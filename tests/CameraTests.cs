@@ -10,7 +10,6 @@ public class CameraTests : GameTest
         {
             orbit = Add<CameraMovement>("Camera");
             orbit.target = target;
-            orbit.maxDistance = 4;
         });
         Host.Step();
         return orbit;
@@ -21,6 +20,7 @@ public class CameraTests : GameTest
     {
         Transform target = new GameObject("Head").transform;
         target.position = new Vector3(0, 0, 4);
+        // The camera keeps the distance it starts at, well inside its maximum of 20.
         CameraMovement orbit = Orbit(target);
         Assert.Equal(4f, Vector3.Distance(orbit.transform.position, target.position), 3);
 

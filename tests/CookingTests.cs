@@ -76,6 +76,22 @@ public class CookingTests : GameTest
     }
 
     [Fact]
+    public void Chopping_again_soon_after_ending_keeps_the_hands_on_their_points()
+    {
+        var (k, chop, _) = ChoppingKitchen();
+        chop.StartChopingCall();
+        Host.Run(0.7f);
+        chop.EndChoping();
+        Host.Run(1);
+        chop.StartChopingCall();
+        Host.Run(3);
+        Assert.True(chop.chopping);
+        Assert.Same(k.rightPoint, k.chef.rightStickTarget);
+        Assert.Same(k.leftPoint, k.chef.leftStickTarget);
+        Assert.True(k.chef.rightHandPWeight > 0.9f);
+    }
+
+    [Fact]
     public void Chopping_needs_a_fruit_in_the_left_hand_and_a_knife_in_the_right()
     {
         var (k, chop, _) = ChoppingKitchen(withKnife: false);
@@ -538,6 +554,13 @@ public class CookingTests : GameTest
         Assert.Equal(2, filled);
         Assert.Equal(1f, fill.imageToFill.fillAmount);
         Assert.False(fill.IsInvoking("FillImage"));
+
+        // With fill on enable turned off, enabling again leaves the image empty.
+        fill.ifFillOnEnable = false;
+        fill.gameObject.SetActive(false);
+        fill.gameObject.SetActive(true);
+        Host.Step(5);
+        Assert.Equal(0f, fill.imageToFill.fillAmount);
     }
 
     [Fact]

@@ -95,6 +95,26 @@ public class CuttingTests : GameTest
     }
 
     [Fact]
+    public void A_tool_follows_the_finger_that_took_it_by_its_id()
+    {
+        foreach (string tool in new[] { "Scissor", "Trimmer" })
+        {
+            FreshStart();
+            Instrument instrument = BarberMode(tool);
+            Vector3 start = instrument.transform.position;
+            // Finger 1, alone on the screen once finger 0 has lifted, is the touch at index 0.
+            Host.Touch(1, Camera.main.WorldToScreenPoint(start));
+            Host.Step();
+            Host.Touch(1, Camera.main.WorldToScreenPoint(start + new Vector3(-0.3f, 0.2f, 0)));
+            Host.Step(2);
+            Assert.True(Vector3.Distance(start, instrument.transform.position) > 0.1f, tool);
+            Host.Touch(1, null);
+            Host.Step();
+            Assert.False(instrument.Using, tool);
+        }
+    }
+
+    [Fact]
     public void A_tool_already_in_use_is_not_picked_again()
     {
         Instrument scissor = BarberMode("Scissor");
@@ -144,8 +164,15 @@ public class CuttingTests : GameTest
         for (int i = 0; i < 10; i++) Host.Press(KeyCode.W);
         Assert.Equal("Razor", TextAt("Canvas/FPSPanel/LeftAimText"));
         Click("Canvas/FPSPanel/LeftPick");
+        Assert.Equal("Drop", At("Canvas/FPSPanel/LeftPick").GetComponent<UnityEngine.UI.Image>().sprite.name);
         Host.Run(5);
         Assert.Equal("Razor", chef.leftCurPicked.name);
         Assert.Same(chef.LeftHandBone, chef.leftCurPicked.transform.parent);
+
+        // Both hands' tools come out in barber mode, and both go away on the way back.
+        Click("Canvas/FPSPanel/Convert");
+        Assert.True(brush.gameObject.activeSelf);
+        Click("Canvas/BarberPanel/Back");
+        Assert.DoesNotContain(Any<ControllerConverter>().instruments, i => i.gameObject.activeSelf);
     }
 }

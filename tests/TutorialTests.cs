@@ -105,6 +105,13 @@ public class TutorialTests : GameTest
         Host.Run(4.1f);
         Assert.False(warning.Toasted);
         Assert.Equal(Vector3.zero, warning.transform.localPosition);
+
+        // A warning with its own duration slides in for that long.
+        warning.ShowWarning("third", 1f);
+        Host.Run(0.5f);
+        Assert.Equal(("third", true), (warning.text.text, warning.Toasted));
+        Host.Run(0.6f);
+        Assert.False(warning.Toasted);
     }
 
     [Fact]

@@ -453,9 +453,10 @@ namespace bradaTia {
 			// SetNativeSize then resizes the rect to the loaded texture.
 			if (string.IsNullOrEmpty(www.error)) {
 				Texture2D texture = www.texture;
-				theGameOBJ.GetComponent<RawImage>().texture =www.texture;
+				theGameOBJ.GetComponent<RawImage>().texture =texture;
 				theGameOBJ.GetComponent<RawImage>().SetNativeSize();
 			}
+			www.Dispose();
 		}
 	}
 }
