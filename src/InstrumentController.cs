@@ -30,13 +30,14 @@ public class InstrumentController : MonoBehaviour
         if (Input.touchCount > 0)
         {
             // Cut-off for PC control: once the tracked finger is gone, the first touch is taken.
-            if (!System.Array.Exists(Input.touches, t => t.fingerId == touchId))
+            int index = System.Array.FindIndex(Input.touches, t => t.fingerId == touchId);
+            if (index < 0)
             {
                 mainTouch = Input.GetTouch(0);
             }
             else
             {
-                mainTouch = System.Array.Find(Input.touches, t => t.fingerId == touchId);
+                mainTouch = Input.GetTouch(index);
             }
             // Remembers this finger so later frames keep tracking the same touch.
             touchId = mainTouch.fingerId;

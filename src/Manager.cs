@@ -628,13 +628,14 @@ public class Manager : MonoBehaviour
 
     public void WatchVideoForCoinsComplete()
     {
+        bool adReady = ConsoliAds.Instance.IsRewardedVideoAvailable(6);
         // With an ad ready its completion grants the coins, so Java's answer then grants nothing.
-        MonoSingleton<CallAndroidHelper>.instance.CallAndroid("200", ConsoliAds.Instance.IsRewardedVideoAvailable(6) ? null : (System.Action<string>)((msg) =>
+        MonoSingleton<CallAndroidHelper>.instance.CallAndroid("200", adReady ? null : (System.Action<string>)((msg) =>
         {
             WatchedVideoComplete();
         }));
 
-        if (ConsoliAds.Instance.IsRewardedVideoAvailable(6))
+        if (adReady)
         {
             ConsoliAds.onRewardedVideoAdCompletedEvent += WatchedVideoComplete;
             ConsoliAds.Instance.ShowRewardedVideo(6);
