@@ -1,44 +1,44 @@
 using UnityEngine;
 /// <summary>
-/// Starts IK weight tweens on myController. The fields one to four each hold the running tween for
-/// one hand channel, so a new call stops the old tween first.
+/// Starts IK weight tweens on myController. Each Lerp field holds the running tween of one hand's
+/// position (P) or rotation (R) weight, so a new call stops the old tween first.
 /// </summary>
 public class Chef : MonoBehaviour
 {
     public ChefController myController;
     public Animator anim;
 
-    Coroutine one, two, three, four;
+    Coroutine rightHandPLerp, leftHandPLerp, rightHandRLerp, leftHandRLerp;
 
     public void RightHandPositionIK(float targetValue, float speed)
     {
         // StopCoroutine is called on myController because that MonoBehaviour started the
         // coroutine.
-        if(one != null)
-        myController.StopCoroutine(one);
-        one = myController.StartCoroutine(myController.LerpRightHandPositionWeight(targetValue, speed, 0.01f));
+        if(rightHandPLerp != null)
+        myController.StopCoroutine(rightHandPLerp);
+        rightHandPLerp = myController.StartCoroutine(myController.LerpRightHandPositionWeight(targetValue, speed, 0.01f));
     }
 
     public void LeftHandPositionIK(float targetValue, float speed)
     {
-        if (two != null)
-            myController.StopCoroutine(two);
-        two = myController.StartCoroutine(myController.leftLerpValue(targetValue, speed, 0.01f));
+        if (leftHandPLerp != null)
+            myController.StopCoroutine(leftHandPLerp);
+        leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(targetValue, speed, 0.01f));
     }
 
     // Ik Rotation
     public void RightHandRotationIK(float targetValue, float speed)
     {
-        if (three != null)
-            myController.StopCoroutine(three);
-        three = myController.StartCoroutine(myController.LerpRightRWeight(targetValue, speed, 0.01f));
+        if (rightHandRLerp != null)
+            myController.StopCoroutine(rightHandRLerp);
+        rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(targetValue, speed, 0.01f));
     }
 
     public void LeftHandRotationIK(float targetValue, float speed)
     {
-        if (four != null)
-            myController.StopCoroutine(four);
-        four = myController.StartCoroutine(myController.LerpLeftRWeight(targetValue, speed, 0.01f));
+        if (leftHandRLerp != null)
+            myController.StopCoroutine(leftHandRLerp);
+        leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(targetValue, speed, 0.01f));
     }
 
 
@@ -49,38 +49,38 @@ public class Chef : MonoBehaviour
     /// </summary>
     public void RightHandPositionIK(Transform rightPTarget,float targetValue, float speed)
     {
-        if (one != null)
-            myController.StopCoroutine(one);
+        if (rightHandPLerp != null)
+            myController.StopCoroutine(rightHandPLerp);
 
         myController.rightStickTarget = rightPTarget;
-        one = myController.StartCoroutine(myController.LerpRightHandPositionWeight(targetValue, speed, 0.01f));
+        rightHandPLerp = myController.StartCoroutine(myController.LerpRightHandPositionWeight(targetValue, speed, 0.01f));
     }
 
     public void LeftHandPositionIK(Transform leftPTarget,float targetValue, float speed)
     {
-        if (two != null)
-            myController.StopCoroutine(two);
+        if (leftHandPLerp != null)
+            myController.StopCoroutine(leftHandPLerp);
 
         myController.leftStickTarget = leftPTarget;
-        two = myController.StartCoroutine(myController.leftLerpValue(targetValue, speed, 0.01f));
+        leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(targetValue, speed, 0.01f));
     }
 
     // Ik Rotation
     public void RightHandRotationIK(Transform rightRTarget, float targetValue, float speed)
     {
-        if (three != null)
-            myController.StopCoroutine(three);
+        if (rightHandRLerp != null)
+            myController.StopCoroutine(rightHandRLerp);
 
         myController.rightStickTarget = rightRTarget;
-        three = myController.StartCoroutine(myController.LerpRightRWeight(targetValue, speed, 0.01f));
+        rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(targetValue, speed, 0.01f));
     }
 
     public void LeftHandRotationIK(Transform leftRTarget, float targetValue, float speed)
     {
-        if (four != null)
-            myController.StopCoroutine(four);
+        if (leftHandRLerp != null)
+            myController.StopCoroutine(leftHandRLerp);
 
         myController.leftStickTarget = leftRTarget;
-        four = myController.StartCoroutine(myController.LerpLeftRWeight(targetValue, speed, 0.01f));
+        leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(targetValue, speed, 0.01f));
     }
 }

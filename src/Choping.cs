@@ -44,10 +44,10 @@ public class Choping : MonoBehaviour
     [Header("Sound")]
     public AudioSource source;
     public AudioClip peelingClip;
-    Coroutine one;
-    Coroutine two;
-    Coroutine three;
-    Coroutine four;
+    Coroutine rightHandPLerp;
+    Coroutine leftHandPLerp;
+    Coroutine rightHandRLerp;
+    Coroutine leftHandRLerp;
 
     private Vector3 cam1Pos;
     private Vector3 cam2Pos;
@@ -130,19 +130,19 @@ public class Choping : MonoBehaviour
         // A chop started soon after the last one ended stops that end's target clear and its lerps
         // back to 0.
         CancelInvoke("NullifyIK");
-        if (one != null)
+        if (rightHandPLerp != null)
         {
-            myController.StopCoroutine(one);
-            myController.StopCoroutine(two);
-            myController.StopCoroutine(three);
-            myController.StopCoroutine(four);
+            myController.StopCoroutine(rightHandPLerp);
+            myController.StopCoroutine(leftHandPLerp);
+            myController.StopCoroutine(rightHandRLerp);
+            myController.StopCoroutine(leftHandRLerp);
         }
         // The handles are kept so that EndChoping can stop these lerps before starting the ones
         // back to 0.
-        one = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 1, 0.01f));
-        two = myController.StartCoroutine(myController.leftLerpValue(1, 1, 0.01f));
-        three = myController.StartCoroutine(myController.LerpRightRWeight(1, 1, 0.01f));
-        four = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1, 0.01f));
+        rightHandPLerp = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 1, 0.01f));
+        leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 1, 0.01f));
+        rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1, 1, 0.01f));
+        leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1, 0.01f));
 
         chopping = true;
         leftCrossHair.SetActive(false);
@@ -174,15 +174,15 @@ public class Choping : MonoBehaviour
         // Targets are cleared after 2 s, the same value passed to the weight lerps below, so the
         // hands keep a target while their weights drop to 0.
         Invoke("NullifyIK", 2f);
-        myController.StopCoroutine(one);
-        myController.StopCoroutine(two);
-        myController.StopCoroutine(three);
-        myController.StopCoroutine(four);
+        myController.StopCoroutine(rightHandPLerp);
+        myController.StopCoroutine(leftHandPLerp);
+        myController.StopCoroutine(rightHandRLerp);
+        myController.StopCoroutine(leftHandRLerp);
 
-        one = myController.StartCoroutine(myController.LerpRightHandPositionWeight(0, 2, 0.01f));
-        two = myController.StartCoroutine(myController.leftLerpValue(0, 2, 0.01f));
-        three = myController.StartCoroutine(myController.LerpRightRWeight(0, 2, 0.01f));
-        four = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2, 0.01f));
+        rightHandPLerp = myController.StartCoroutine(myController.LerpRightHandPositionWeight(0, 2, 0.01f));
+        leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0, 2, 0.01f));
+        rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0, 2, 0.01f));
+        leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2, 0.01f));
 
         chopping = false;
         leftCrossHair.SetActive(true);

@@ -8,7 +8,7 @@ public class IngredientSpread : MonoBehaviour
     public IngredientToSpread ingToSprd;
     public ChefController myController;
 
-    Coroutine one, two, three, four;
+    Coroutine leftHandPLerp, rightHandPLerp;
 
     bool spreading;
 
@@ -34,10 +34,10 @@ public class IngredientSpread : MonoBehaviour
 
                 // The reach weight is lerped on the controller, so the coroutine handle must be
                 // stopped through the controller too.
-                one = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
+                leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
                 spreading = true;
                 // Dropping starts only after the hand has finished reaching toward the target.
-                yield return one;
+                yield return leftHandPLerp;
                 ingToSprd.Spread(true);
                 LeftIkPos.GetComponent<Animator>().enabled = true;
                 yield break;
@@ -50,10 +50,10 @@ public class IngredientSpread : MonoBehaviour
                 ingToSprd = myController.curPicked.GetComponent<IngredientToSpread>();
                 myController.rightStickTarget = RightIkPos;
 
-                three = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 3, 0.01f));
+                rightHandPLerp = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 3, 0.01f));
                 
                 spreading = true;
-                yield return three;
+                yield return rightHandPLerp;
                 ingToSprd.Spread(true);
                 RightIkPos.GetComponent<Animator>().enabled = true;
                 yield break;
@@ -69,13 +69,13 @@ public class IngredientSpread : MonoBehaviour
         if (!spreading) return;
         if (ingToSprd != null)
         {
-            if (one != null)
+            if (leftHandPLerp != null)
             {
-                myController.StopCoroutine(one);
+                myController.StopCoroutine(leftHandPLerp);
             }
-            if (three != null)
+            if (rightHandPLerp != null)
             {
-                myController.StopCoroutine(three);
+                myController.StopCoroutine(rightHandPLerp);
             }
             spreading = false;
             ingToSprd.Spread(false);

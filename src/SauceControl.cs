@@ -19,10 +19,9 @@ public class SauceControl : MonoBehaviour
     public Choping myChopingController;
 
     /// <summary>
-    /// one and two track the left-hand weight lerps, three and four the right-hand ones; all run on
-    /// myController.
+    /// Each hand's position (P) and rotation (R) weight lerps; all run on myController.
     /// </summary>
-    private Coroutine one, two, three, four;
+    private Coroutine leftHandPLerp, leftHandRLerp, rightHandPLerp, rightHandRLerp;
     // Start is called before the first frame update
     void Start()
     {
@@ -39,26 +38,26 @@ public class SauceControl : MonoBehaviour
         // Ignored unless a squeeze began, so the hand weights and hierarchy are not reset twice.
         if (!saucing)
             return;
-        if (one != null)
+        if (leftHandPLerp != null)
         {
             // These coroutines were started on myController, so they must be stopped on it, not on
             // this component.
-            myController.StopCoroutine(one);
+            myController.StopCoroutine(leftHandPLerp);
 
         }
-        if (two != null)
+        if (leftHandRLerp != null)
         {
-            myController.StopCoroutine(two);
+            myController.StopCoroutine(leftHandRLerp);
 
         }
-        if (three != null)
+        if (rightHandPLerp != null)
         {
-            myController.StopCoroutine(three);
+            myController.StopCoroutine(rightHandPLerp);
 
         }
-        if (four != null)
+        if (rightHandRLerp != null)
         {
-            myController.StopCoroutine(four);
+            myController.StopCoroutine(rightHandRLerp);
 
         }
 
@@ -88,23 +87,23 @@ public class SauceControl : MonoBehaviour
             myController.leftStickTarget = LeftIkPos;
             // Stops any earlier lerps for this hand so two lerps do not fight over the same
             // weight.
-            if (one != null)
+            if (leftHandPLerp != null)
             {
-                myController.StopCoroutine(one);
+                myController.StopCoroutine(leftHandPLerp);
 
             }
-            if (two != null)
+            if (leftHandRLerp != null)
             {
-                myController.StopCoroutine(two);
+                myController.StopCoroutine(leftHandRLerp);
 
             }
-            one = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
-            two = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1.5f, 0.01f));
+            leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
+            leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1.5f, 0.01f));
            
             saucing = true;
             // The stream begins only after the rotation weight has reached full, so it starts from
             // the squeezing pose.
-            yield return two;
+            yield return leftHandRLerp;
             sauce.PourSauce(true);
         }
         else if (myController.curPicked != null && myController.curPicked.GetComponent<Sauce>())
@@ -114,20 +113,20 @@ public class SauceControl : MonoBehaviour
             GeneralMethods.ChangeLayer(this.gameObject, "Camera1", true);
             sauce = myController.curPicked.GetComponent<Sauce>();
             myController.rightStickTarget = RightIkPos;
-            if (three != null)
+            if (rightHandPLerp != null)
             {
-                myController.StopCoroutine(three);
+                myController.StopCoroutine(rightHandPLerp);
 
             }
-            if (four != null)
+            if (rightHandRLerp != null)
             {
-                myController.StopCoroutine(four);
+                myController.StopCoroutine(rightHandRLerp);
 
             }
-            three = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 3, 0.01f));
-            four = myController.StartCoroutine(myController.LerpRightRWeight(1, 1.5f, 0.01f));
+            rightHandPLerp = myController.StartCoroutine(myController.LerpRightHandPositionWeight(1, 3, 0.01f));
+            rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1, 1.5f, 0.01f));
             saucing = true;
-            yield return four;
+            yield return rightHandRLerp;
             sauce.PourSauce(true);
         }
         else
