@@ -74,14 +74,12 @@ public class AdjustingPoint : MonoBehaviour
 
     IEnumerator MoveToInHandRotation(Transform AdjustingObj)
     {
-        float rotationSpeed = 4f;
-        float duration = 0f;
+        float elapsed = 0f;
         while (Quaternion.Angle(transform.rotation, AdjustingObj.rotation) > 0.01f)
         {
-            // The local duration shadows the field. t reaches 1 after this.duration seconds, where
-            // the slerp lands exactly.
-            AdjustingObj.rotation = Quaternion.Slerp(AdjustingObj.rotation, transform.rotation , duration / this.duration);
-            duration += Time.deltaTime;
+            // t reaches 1 after duration seconds, where the slerp lands exactly.
+            AdjustingObj.rotation = Quaternion.Slerp(AdjustingObj.rotation, transform.rotation , elapsed / duration);
+            elapsed += Time.deltaTime;
             yield return null;
         }
     }

@@ -247,19 +247,19 @@ public class CAAdnetworkUtils
 					TAG_SCENE_SESSION + TAG_SEPARATOR + strJson["eventStats"][i][JSON_SCENE_SESSION].AsInt + TAG_SEPARATOR +
                     TAG_ISFAILOVER + TAG_SEPARATOR + strJson["eventStats"][i][JSON_FAILOVER].AsInt;
 
-			int iValue = PlayerPrefs.GetInt(sHeaderReq, 0);
-			int iValue2 = PlayerPrefs.GetInt(sHeaderImp, 0);
-			int iValue3 = PlayerPrefs.GetInt(sHeaderClk, 0);
+			int iReqValue = PlayerPrefs.GetInt(sHeaderReq, 0);
+			int iImpValue = PlayerPrefs.GetInt(sHeaderImp, 0);
+			int iClkValue = PlayerPrefs.GetInt(sHeaderClk, 0);
 			// A counter is adjusted only when its stored value is positive; a zero or missing key
 			// stays as it is.
-			if (iValue > 0) {
-				PlayerPrefs.SetInt(sHeaderReq, iValue - strJson["eventStats"][i][JSON_REQUEST].AsInt);
+			if (iReqValue > 0) {
+				PlayerPrefs.SetInt(sHeaderReq, iReqValue - strJson["eventStats"][i][JSON_REQUEST].AsInt);
 			}
-			if (iValue2 > 0) {
-				PlayerPrefs.SetInt(sHeaderImp, iValue2 - strJson["eventStats"][i][JSON_IMPRESSION].AsInt);
+			if (iImpValue > 0) {
+				PlayerPrefs.SetInt(sHeaderImp, iImpValue - strJson["eventStats"][i][JSON_IMPRESSION].AsInt);
 			}
-			if (iValue3 > 0) {
-				PlayerPrefs.SetInt(sHeaderClk, iValue3 - strJson["eventStats"][i][JSON_CLICK].AsInt);
+			if (iClkValue > 0) {
+				PlayerPrefs.SetInt(sHeaderClk, iClkValue - strJson["eventStats"][i][JSON_CLICK].AsInt);
 			}
 		}
 	}
@@ -271,14 +271,14 @@ public class CAAdnetworkUtils
 	/// </summary>
 	public static string CompressJson(string text)
 	{
-		byte[] buffer2 = Encoding.UTF8.GetBytes(text);
+		byte[] textBytes = Encoding.UTF8.GetBytes(text);
 
 		var memoryStreamOutput = new MemoryStream();
 		// leaveOpen is true so that disposing the gzip stream flushes the last block without
 		// closing the MemoryStream, which is still read below.
 		using (GZipStream gZipStream = new GZipStream(memoryStreamOutput, CompressionMode.Compress, true))
 		{
-			gZipStream.Write(buffer2, 0, buffer2.Length);
+			gZipStream.Write(textBytes, 0, textBytes.Length);
 		}
 
 		// The stream has to be rewound before reading, or Read starts at the end and returns no
@@ -295,10 +295,10 @@ public class CAAdnetworkUtils
 	/// Decodes Base64 and gunzips the result. Surrounding whitespace is trimmed first, and bad
 	/// Base64 throws a FormatException.
 	/// </summary>
-	public static string UnZip(string value1)
+	public static string UnZip(string base64Text)
 	{
 		//Transform string into byte[]  
-		byte[] gZipBuffer = Convert.FromBase64String(value1.Trim());
+		byte[] gZipBuffer = Convert.FromBase64String(base64Text.Trim());
 		string value = string.Empty;
 
 		using (var memStream = new MemoryStream())

@@ -26,7 +26,7 @@ public class ControllerConverter : MonoBehaviour
     public Animator convertBtnAnim;
     public ReflectionProbe r;
 
-    private Instrument tempIns;
+    private Instrument heldInstrument;
 
     void Start()
     {
@@ -45,11 +45,11 @@ public class ControllerConverter : MonoBehaviour
         {
             if (handsController.curPicked && handsController.curPicked.GetComponent<Instrument>())
             {
-                tempIns = handsController.curPicked.GetComponent<Instrument>();
-                dummyHandController.RightTarget = instruments[tempIns.shiftControllerIndex].IKTarget;
+                heldInstrument = handsController.curPicked.GetComponent<Instrument>();
+                dummyHandController.RightTarget = instruments[heldInstrument.shiftControllerIndex].IKTarget;
                 instrumentController.gameObject.SetActive(true);
-                dummyHandController.SetRightHandPose(instruments[tempIns.shiftControllerIndex].HoldPoseIndex);
-                curInstrument = instruments[tempIns.shiftControllerIndex];
+                dummyHandController.SetRightHandPose(instruments[heldInstrument.shiftControllerIndex].HoldPoseIndex);
+                curInstrument = instruments[heldInstrument.shiftControllerIndex];
 
 
                 ShiftToBarber();
@@ -57,11 +57,11 @@ public class ControllerConverter : MonoBehaviour
 
             if (handsController.leftCurPicked && handsController.leftCurPicked.GetComponent<Instrument>())
             {
-                tempIns = handsController.leftCurPicked.GetComponent<Instrument>();
-                dummyHandController.LeftTarget = instruments[tempIns.shiftControllerIndex + 1].IKTarget;
+                heldInstrument = handsController.leftCurPicked.GetComponent<Instrument>();
+                dummyHandController.LeftTarget = instruments[heldInstrument.shiftControllerIndex + 1].IKTarget;
                 instrumentController.gameObject.SetActive(true);
-                dummyHandController.SetLeftHandPose(instruments[tempIns.shiftControllerIndex + 1].HoldPoseIndex);
-                curInstrument = instruments[tempIns.shiftControllerIndex + 1];
+                dummyHandController.SetLeftHandPose(instruments[heldInstrument.shiftControllerIndex + 1].HoldPoseIndex);
+                curInstrument = instruments[heldInstrument.shiftControllerIndex + 1];
                 ShiftToBarber();
             }
         }
@@ -101,29 +101,29 @@ public class ControllerConverter : MonoBehaviour
 
 
     /// <summary>
-    /// Moves the tool to the other hand using tempIns from the last Shift. A null LeftTarget means
-    /// the right hand holds it now.
+    /// Moves the tool to the other hand using heldInstrument from the last Shift. A null LeftTarget
+    /// means the right hand holds it now.
     /// </summary>
     public void SwitchHands()
     {
         if (dummyHandController.LeftTarget == null)
         {
-            dummyHandController.LeftTarget = instruments[tempIns.shiftControllerIndex + 1].IKTarget;
+            dummyHandController.LeftTarget = instruments[heldInstrument.shiftControllerIndex + 1].IKTarget;
 
-            dummyHandController.SetLeftHandPose(instruments[tempIns.shiftControllerIndex + 1].HoldPoseIndex);
+            dummyHandController.SetLeftHandPose(instruments[heldInstrument.shiftControllerIndex + 1].HoldPoseIndex);
             curInstrument.gameObject.SetActive(false);
             dummyHandController.RightTarget = null;
-            curInstrument = instruments[tempIns.shiftControllerIndex + 1];
+            curInstrument = instruments[heldInstrument.shiftControllerIndex + 1];
             ShiftToBarber();
         }
         else
         {
-            dummyHandController.RightTarget = instruments[tempIns.shiftControllerIndex].IKTarget;
+            dummyHandController.RightTarget = instruments[heldInstrument.shiftControllerIndex].IKTarget;
 
-            dummyHandController.SetRightHandPose(instruments[tempIns.shiftControllerIndex].HoldPoseIndex);
+            dummyHandController.SetRightHandPose(instruments[heldInstrument.shiftControllerIndex].HoldPoseIndex);
             curInstrument.gameObject.SetActive(false);
             dummyHandController.LeftTarget = null;
-            curInstrument = instruments[tempIns.shiftControllerIndex];
+            curInstrument = instruments[heldInstrument.shiftControllerIndex];
             ShiftToBarber();
         }
     }
