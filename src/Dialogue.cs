@@ -26,7 +26,6 @@ public class Dialogue : MonoBehaviour
 
     public void UpdateDlg(string newDlg)
     {
-        curDlg = string.Empty;
         curDlg = newDlg;
         // Stops any running typewriter so two texts never write into dlgTxt at once.
         StopAllCoroutines();

@@ -19,8 +19,6 @@ public class EditorCopyPaset : MonoBehaviour
     {
         Debug.Log("Processing . . .");
         int i = 0;
-
-        i = 0;
         while (i < 4800)
         {
             target.GetChild(i).localPosition = source.GetChild(i).localPosition;

@@ -80,13 +80,13 @@ public class EggBreak : Chef
     {
         // The yolk spawns at the egg's position before Replace hides it. Replace also sets broken,
         // which releases the waiting IK coroutine.
-        GameObject newObj = Instantiate(YolkPrefab, myController.curPicked.transform.position, Quaternion.identity);
+        Instantiate(YolkPrefab, myController.curPicked.transform.position, Quaternion.identity);
         myController.curPicked.GetComponent<EggBrokenShellReplace>().Replace();
     }
 
     public void GenerateYolkFromLeftHand()
     {
-        GameObject newObj = Instantiate(YolkPrefab, myController.leftCurPicked.transform.position, Quaternion.identity);
+        Instantiate(YolkPrefab, myController.leftCurPicked.transform.position, Quaternion.identity);
         myController.leftCurPicked.GetComponent<EggBrokenShellReplace>().Replace();
     }
 }

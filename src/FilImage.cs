@@ -39,7 +39,7 @@ public class FilImage : MonoBehaviour
 
             if (!ifFillImage)
             {
-                imageToFill.fillAmount = Mathf.Lerp(1f, 0f, lerpIncrementor); ;
+                imageToFill.fillAmount = Mathf.Lerp(1f, 0f, lerpIncrementor);
 
                 // The fill snaps to its end value so onFill fires once and the lerp stops.
                 if (imageToFill.fillAmount <= 0.01f)
@@ -51,7 +51,7 @@ public class FilImage : MonoBehaviour
             }
             else
             {
-                imageToFill.fillAmount = Mathf.Lerp(0f, 1f, lerpIncrementor); ;
+                imageToFill.fillAmount = Mathf.Lerp(0f, 1f, lerpIncrementor);
 
                 if (imageToFill.fillAmount >= 0.99f)
                 {

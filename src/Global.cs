@@ -80,7 +80,7 @@ public class Global : MonoBehaviour
     {
         GameObject[] currentObjects = (GameObject[])FindObjectsOfType(typeof(GameObject));
         foreach (GameObject go in currentObjects)
-            if ((bool)go)
+            if (go)
             {
                 // A child receives CheckShop once for itself and once more for each ancestor.
                 // DontRequireReceiver avoids errors on objects that lack the method.

@@ -25,7 +25,7 @@ public class Hair : MonoBehaviour
     public void Awake()
     {
         // Each Hair creates its own line renderer instance.
-        lineRenderer = Instantiate(lineRendererPrefab).GetComponent<LineRenderer>() as LineRenderer;
+        lineRenderer = Instantiate(lineRendererPrefab).GetComponent<LineRenderer>();
         hairSpline = this.GetComponent<HairSpline>();
         hairOriginalLength = hairLength;
         // Starts at the last point index; with hairLength 10 this is 9.

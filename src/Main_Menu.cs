@@ -125,7 +125,7 @@ public class Main_Menu : MonoBehaviour {
     {
         // Subscribe before starting the fade so the fade's completion triggers the scene load.
         // LoadLevelSelection removes this handler, so later fades don't load the scene again.
-        Fade.OnFadedIn += new Fade.Action(LoadLevelSelection);
+        Fade.OnFadedIn += LoadLevelSelection;
         Fade.Do.FadeIn(7.5f);  // Fade In
 
         MonoSingleton<CallAndroidHelper>.instance.CallAndroid("100", null);
@@ -137,7 +137,7 @@ public class Main_Menu : MonoBehaviour {
                 AdsManager.Instance.ShowAdd((int)UnityEngine.Advertisements.ShowResult.Finished);
         // Unsubscribe before loading the scene so the static event keeps no handler pointing at
         // this menu after it is unloaded.
-        Fade.OnFadedIn -= new Fade.Action(LoadLevelSelection);
+        Fade.OnFadedIn -= LoadLevelSelection;
         SceneManager.LoadScene("LevelSelection");
     }
 
@@ -212,7 +212,7 @@ public class Main_Menu : MonoBehaviour {
                     // The handler is added to a static ConsoliAds event and outlives this call.
                     // GetDoubleTimeInstantBooster removes it again, so one completed video grants
                     // the booster once.
-                    ConsoliAds.onRewardedVideoAdCompletedEvent += new System.Action(GetDoubleTimeInstantBooster);
+                    ConsoliAds.onRewardedVideoAdCompletedEvent += GetDoubleTimeInstantBooster;
                     if (AdsAndRewardAnalyticsManager.Instance)
                     {
                         AdsAndRewardAnalyticsManager.Instance.rewardedVideoAdsStats.ExitOfferAdEvent.OnAdShown.Invoke();
@@ -245,7 +245,7 @@ public class Main_Menu : MonoBehaviour {
         Debug.Log("Double Booster Reward On OneTimeOfferPanel... ");
         // A delegate built from the same method on the same instance matches the one added
         // earlier, so this removes that subscription.
-        ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetDoubleTimeInstantBooster);
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= GetDoubleTimeInstantBooster;
         if (AdsAndRewardAnalyticsManager.Instance)
         {
             AdsAndRewardAnalyticsManager.Instance.rewardedVideoAdsStats.ExitOfferAdEvent.OnAdCompleted.Invoke();
@@ -356,7 +356,7 @@ public class Main_Menu : MonoBehaviour {
     {
         // A booster video skipped or failed leaves its handler on the static event; it goes with
         // this menu.
-        ConsoliAds.onRewardedVideoAdCompletedEvent -= new System.Action(GetDoubleTimeInstantBooster);
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= GetDoubleTimeInstantBooster;
     }
 
 }

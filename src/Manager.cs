@@ -932,7 +932,7 @@ public class Manager : MonoBehaviour
             bytes = File.ReadAllBytes(imageName);
         }
 
-        var tex = (new Texture2D(Screen.width, Screen.height));
+        var tex = new Texture2D(Screen.width, Screen.height);
         var loaded = tex.LoadImage(bytes);
         yield return new WaitUntil(() => loaded);
         yield return new WaitForSeconds(1);

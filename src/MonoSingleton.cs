@@ -21,7 +21,7 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
                 if (m_Instance == null)
                 {
                     // 借助辅助方法来创建一个挂载c脚本的对象
-                    m_Instance = new GameObject("Singleton of " + typeof(T).ToString(), typeof(T)).GetComponent<T>() as T;
+                    m_Instance = new GameObject("Singleton of " + typeof(T).ToString(), typeof(T)).GetComponent<T>();
                     // 对脚本进行初始化
                     m_Instance.Init();
                 }

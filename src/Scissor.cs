@@ -95,7 +95,6 @@ public class Scissor : Instrument
     public Quaternion ClampRotation(Quaternion rot) {
         Vector3 angles = rot.eulerAngles;
         angles.x = Mathf.Clamp(angles.x, minRotation.x, maxRotation.x);
-        angles.y = angles.y;
         angles.z = Mathf.Clamp(angles.z, minRotation.z, maxRotation.z);
         rot = Quaternion.Euler(angles);
         return rot;

@@ -114,7 +114,6 @@ public class Trimmer : Instrument
         // too. A -10 degree tilt reads as 350.
         Vector3 euler = rot.eulerAngles;
         euler.x = Mathf.Clamp(euler.x, minRotation.x, maxRotation.x);
-        euler.y = euler.y;
         euler.z = Mathf.Clamp(euler.z, minRotation.z, maxRotation.z);
         rot = Quaternion.Euler(euler);
         return rot;
