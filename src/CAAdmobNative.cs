@@ -112,14 +112,14 @@ public class CAAdmobNative : AdNetwork
         if (isAdLoaded == RequestState.Completed)
         {
             // "Image1" and "Image2" are asset names in the custom template.
-            Texture2D texture2 = nativeAd.GetTexture2D("Image1");
-            Texture2D texture3 = nativeAd.GetTexture2D("Image2");
+            Texture2D image1Texture = nativeAd.GetTexture2D("Image1");
+            Texture2D image2Texture = nativeAd.GetTexture2D("Image2");
 
             GameObject imageObj1 = GameObject.Find(image1);
             GameObject imageObj2 = GameObject.Find(image2);
 
-            imageObj1.GetComponent<Renderer>().material.mainTexture = texture2;
-            imageObj2.GetComponent<Renderer>().material.mainTexture = texture3;
+            imageObj1.GetComponent<Renderer>().material.mainTexture = image1Texture;
+            imageObj2.GetComponent<Renderer>().material.mainTexture = image2Texture;
             
             // Marking the state Failed applies the textures only once per load; later GUI calls
             // skip until the next successful load.
