@@ -51,7 +51,7 @@ public class AdsManager : MonoBehaviour
 
     void Start()
     {
-        Instance.LoadRewardedVideo(6);
+        Instance.LoadRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard);
 
         // This wipes every saved pref, RemoveAds included, on each start.
         if (clearPrefs)
@@ -64,7 +64,7 @@ public class AdsManager : MonoBehaviour
     /// <summary>
     /// This object outlives scenes, so scene objects must be looked up again after each load. A
     /// RewardManager is searched for only in the CheatingTom scene, and only when none is held.
-    /// Rewarded slot 6 is reloaded on every scene load.
+    /// The Standard rewarded video is reloaded on every scene load.
     /// </summary>
     void OnLevelWasLoaded(int levelIndex)
     {        
@@ -80,7 +80,7 @@ public class AdsManager : MonoBehaviour
             }
         }
 
-        Instance.LoadRewardedVideo(6);
+        Instance.LoadRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard);
     }
 
     public void LoadRewardedVideo(int rewardedVideoIndex)

@@ -59,7 +59,7 @@ public class BuyPanel : MonoBehaviour
         if (AdsManager.Instance)
         {
             AdsManager.Instance.PlayAchievementSound();
-            AdsManager.Instance.LoadRewardedVideo(6); // Loading rewarded video again
+            AdsManager.Instance.LoadRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard); // Loading rewarded video again
         }
     }
 

@@ -27,13 +27,13 @@ public class EnvoirnmentSelection : MonoBehaviour
 
     public void CheckIfToActiveUnlockButton()
     {
-        // Shown only on Android or iOS when rewarded video 6 is ready. On mobile with no ad ready,
-        // the button keeps its current state.
+        // Shown only on Android or iOS when the Standard rewarded video is ready. On mobile with no
+        // ad ready, the button keeps its current state.
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
         {
             if (AdsManager.Instance)
             {
-                if (AdsManager.Instance.RewardedVideoAvaible(6))
+                if (AdsManager.Instance.RewardedVideoAvaible(Invector.v3rdParty.RewardManger.RewardedTypes.Standard))
                 {
                     unLockLevelButton.SetActive(true);
                 }
@@ -86,7 +86,7 @@ public class EnvoirnmentSelection : MonoBehaviour
         if (AdsManager.Instance)
         {
             AdsManager.Instance.PlayAchievementSound();
-            AdsManager.Instance.LoadRewardedVideo(6); // Loading the rewarded video again.
+            AdsManager.Instance.LoadRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard); // Loading the rewarded video again.
         }
 
         WatchVideoUnlockLevel.SetActive(false);

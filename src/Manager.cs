@@ -229,9 +229,9 @@ public class Manager : MonoBehaviour
         {
             if (AdsManager.Instance)
             {
-                if (AdsManager.Instance.RewardedVideoAvaible(6))
+                if (AdsManager.Instance.RewardedVideoAvaible(Invector.v3rdParty.RewardManger.RewardedTypes.Standard))
                 {
-                    AdsManager.Instance.ShowRewardedVideo(6);
+                    AdsManager.Instance.ShowRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard);
 
                     if (ConsoliAds.Instance)
                     {
@@ -273,8 +273,8 @@ public class Manager : MonoBehaviour
         if (AdsManager.Instance)
         {
             AdsManager.Instance.PlayAchievementSound();
-            // Reloads placement 6 so the next offer has an ad ready.
-            AdsManager.Instance.LoadRewardedVideo(6);
+            // Reloads the Standard rewarded video so the next offer has an ad ready.
+            AdsManager.Instance.LoadRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard);
         }
     }
     #endregion
@@ -628,7 +628,7 @@ public class Manager : MonoBehaviour
 
     public void WatchVideoForCoinsComplete()
     {
-        bool adReady = ConsoliAds.Instance.IsRewardedVideoAvailable(6);
+        bool adReady = ConsoliAds.Instance.IsRewardedVideoAvailable(Invector.v3rdParty.RewardManger.RewardedTypes.Standard);
         // With an ad ready its completion grants the coins, so Java's answer then grants nothing.
         MonoSingleton<CallAndroidHelper>.instance.CallAndroid("200", adReady ? null : (System.Action<string>)((msg) =>
         {
@@ -638,7 +638,7 @@ public class Manager : MonoBehaviour
         if (adReady)
         {
             ConsoliAds.onRewardedVideoAdCompletedEvent += WatchedVideoComplete;
-            ConsoliAds.Instance.ShowRewardedVideo(6);
+            ConsoliAds.Instance.ShowRewardedVideo(Invector.v3rdParty.RewardManger.RewardedTypes.Standard);
             WatchVideoPanel.SetActive(false);
             doubleAbilityBoosterButton.SetActive(false);
         }

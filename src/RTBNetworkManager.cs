@@ -51,7 +51,7 @@ public class RTBNetworkManager
 		JSONClass objDataObject = new JSONClass ();
 
 		objDataObject.Add ("package", ConsoliAds.Instance.bundleIdentifier.ToString());
-		objDataObject.Add ("sdkVersion", "91");
+		objDataObject.Add ("sdkVersion", CAConstants.sdkVersionID);
         objDataObject["region"] = PlayerPrefs.GetString("ConsoliAds_Region", string.Empty);
 		objDataObject ["store"].AsInt = (int)(ConsoliAds.Instance.platform);
 		objDataObject ["sceneID"].AsInt = (int)(sceneID);
