@@ -14,7 +14,7 @@ public abstract class GameTest : IDisposable
 {
     protected GameTest() => FreshStart();
 
-    /// <summary>Starts the player over, for a test that plays a job twice.</summary>
+    /// <summary>Starts the player over, for a test that plays twice from a fresh start.</summary>
     protected static void FreshStart()
     {
         Host.Reset();
